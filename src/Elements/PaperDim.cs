@@ -4,10 +4,8 @@ namespace RalvaNex.Elements
 	using Microsoft.Win32;
 	using System.Security.Permissions;
 
-	using RalvaNex.Localization;
 	using RalvaNex.Interfaces.XPG;
 	using RalvaNex.Logging;
-	using RalvaNex.PrinterSetting;
 
 	/// <summary>
 	/// Summary description for PaperDim.

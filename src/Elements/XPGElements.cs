@@ -179,11 +179,9 @@ namespace RalvaNex.Elements
 	using System.ComponentModel;
 	using System.Security.Permissions;
 
-	using RalvaNex.Localization;
 	using RalvaNex.Interfaces.XPG;
 
 	using RalvaNex.Logging;
-	using RalvaNex.PrinterSetting;
 
 	public class LabelElement : BaseElement
 	{

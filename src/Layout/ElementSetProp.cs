@@ -10,12 +10,10 @@ using System.Drawing.Drawing2D;
 using System.Text;
 using RalvaNex.Interfaces;
 using RalvaNex.Interfaces.XPG;
-using RalvaNex.Interfaces.Elements;
 using RalvaNex.Elements;
 using RalvaNex.CSS.Model;
 
 using BarcodeNETWorkShop.Core;
-using QRCARD;
 
 using RalvaNex.Logging;
 

@@ -1,7 +1,6 @@
 using System;
 using RalvaNex.Interfaces;
 using RalvaNex.Interfaces.Pattern.Print;
-using RalvaNex.Interfaces.Pattern.File;
 using RalvaNex.Logging;
 using RalvaNex.IO;
 
