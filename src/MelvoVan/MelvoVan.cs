@@ -84,8 +84,9 @@ namespace MelvoVan
             {
                 mGlobal["BASEPATH"] = cmdBasePath;
             }
-            mGlobal["CUSTPATH"] = mGlobal["BASEPATH"] + @"\prtcust";
-            mGlobal["SYSPATH"] = mGlobal["BASEPATH"] + @"\prtsys";
+            // Paths given on the command line (-c, -s) are kept.
+            if (!mGlobal.ContainsKey("CUSTPATH")) mGlobal["CUSTPATH"] = mGlobal["BASEPATH"] + @"\prtcust";
+            if (!mGlobal.ContainsKey("SYSPATH")) mGlobal["SYSPATH"] = mGlobal["BASEPATH"] + @"\prtsys";
             mGlobal["NTDOM"] = Environment.MachineName;
             mGlobal["Hostname"] = Environment.MachineName;
             mGlobal["USERNAME"] = "System:" + Environment.MachineName;

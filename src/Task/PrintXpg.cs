@@ -46,6 +46,16 @@ namespace RalvaNex.Task
           mPM = new PRTManager(this, pd);
           mPM.Landscape = false;
           mPM.SheetPerPage = 1;
+          // The start settings are the job's defaults; the layout's kbltprop overrides them.
+          string[] keys = { "printer", "paper-name", "paper-sheets", "paper-orient", "paper-gap" };
+          Action<string>[] setters = { mPM.SetPrinter, mPM.SetPaperName, mPM.SetPaperSheets, mPM.SetPaperOrient, mPM.SetPaperGap };
+          for (int i = 0; i < keys.Length; i++)
+          {
+            if (SymTab.@global.ContainsKey(keys[i]))
+            {
+              setters[i](SymTab.@global[keys[i]].ToString());
+            }
+          }
 
           mPM.parseXpg(mXPG);
 

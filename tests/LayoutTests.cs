@@ -1,0 +1,123 @@
+using System.Drawing;
+using RalvaNex.Elements;
+using RalvaNex.Interfaces.XPG;
+using Xunit;
+
+namespace RalvaNex.Tests
+{
+    public class LayoutTests
+    {
+        /// <summary>Opens up the layout engine that PRTManager joins to the parser and style sheet.</summary>
+        class Manager : PRTManager
+        {
+            public Manager(PrinterList.PrinterData pd) : base(null, pd) { }
+            public IPageLayoutEngine Engine { get { return LE; } }
+        }
+
+        const string Xpg = @"<?xml version=""1.0"" encoding=""utf-8""?>
+<kbltxpg>
+  <kbltprop>
+    <printer>Label2</printer> <paper-name>Etikett</paper-name> <paper-width>400</paper-width> <paper-height>250</paper-height>
+    <paper-sheets>2</paper-sheets> <paper-orient>landscape</paper-orient> <paper-gap>5</paper-gap> <printer-load>false</printer-load>
+  </kbltprop>
+  <style>
+    page { width: 400; height: 200; }
+    .row { border: true; }
+    #left { width: 100; }
+    .r { text-align: right; }
+  </style>
+  <page id=""pg"">
+    <box class=""row"">
+      <box id=""left""/>
+      <label>A</label>
+      <label class=""r"">B</label>
+    </box>
+    <box/>
+  </page>
+</kbltxpg>";
+
+        static PageElement Layout(Manager m)
+        {
+            m.parseXpg(Xpg);
+            var page = (PageElement)m.Engine.BaseElement;
+            m.Engine.Layout();
+            return page;
+        }
+
+        [Fact]
+        public void KbltPropReachesTheManager()
+        {
+            var pd = new PrinterList.PrinterData();
+            var m = new Manager(pd);
+            Layout(m);
+            Assert.Equal("Label2", m.PrinterName);
+            Assert.Equal("Etikett", pd.Name);
+            Assert.Equal(400, pd.PaperSizeW);
+            Assert.Equal(250, pd.PaperSizeH);
+            Assert.Equal(2, m.SheetPerPage);
+            Assert.True(m.Landscape);
+            Assert.Equal(5f, m.SheetGap);
+        }
+
+        [Fact]
+        public void BoxesSplitTheirSpaceAndEachElementKeepsItsOwnPlace()
+        {
+            PageElement page = Layout(new Manager(new PrinterList.PrinterData()));
+            Assert.Equal(new SizeF(400, 200), page.Size);
+            Assert.Equal(2, page.SubElements.Count);
+            IElement row = page.SubElements[0];
+            Assert.Equal(new RectangleF(0, 0, 200, 200), Rect(row));
+            Assert.Equal(new RectangleF(200, 0, 200, 200), Rect(page.SubElements[1]));
+            Assert.Equal(3, row.SubElements.Count);
+            // the fixed width is taken first, the two labels share the rest
+            Assert.Equal(new RectangleF(0, 0, 100, 200), Rect(row.SubElements[0]));
+            Assert.Equal(new RectangleF(100, 0, 50, 200), Rect(row.SubElements[1]));
+            Assert.Equal(new RectangleF(150, 0, 50, 200), Rect(row.SubElements[2]));
+            Assert.Equal("A", row.SubElements[1].Text);
+        }
+
+        [Fact]
+        public void TextAndBordersLandWhereTheStylePutsThem()
+        {
+            PageElement page = Layout(new Manager(new PrinterList.PrinterData()));
+            using (var bmp = new Bitmap(400, 200))
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                g.Clear(Color.White);
+                page.Print(page, g);
+                // the row's border, and none around the box beside it
+                Assert.True(Dark(bmp, 0, 100) && Dark(bmp, 100, 0));
+                Assert.False(Dark(bmp, 300, 0) || Dark(bmp, 399, 100) || Dark(bmp, 300, 199));
+                // "A" sits at the top left of its label, "B" at the right of its own
+                int[] a = DarkColumns(bmp, 100, 150);
+                int[] b = DarkColumns(bmp, 150, 200);
+                Assert.True(a[0] >= 100 && a[0] < 110 && a[1] < 125, "A at " + a[0] + ".." + a[1]);
+                Assert.True(b[0] > 170 && b[1] < 200, "B at " + b[0] + ".." + b[1]);
+            }
+        }
+
+        static RectangleF Rect(IElement e)
+        {
+            return new RectangleF(e.Left, e.Top, e.Width, e.Height);
+        }
+
+        static bool Dark(Bitmap bmp, int x, int y)
+        {
+            return bmp.GetPixel(x, y).GetBrightness() < 0.5f;
+        }
+
+        /// <summary>The first and last column between from and to that hold ink in the top rows.</summary>
+        static int[] DarkColumns(Bitmap bmp, int from, int to)
+        {
+            int first = -1, last = -1;
+            for (int x = from + 1; x < to - 1; x++)
+                for (int y = 1; y < 40; y++)
+                    if (Dark(bmp, x, y))
+                    {
+                        if (first < 0) first = x;
+                        last = x;
+                    }
+            return new[] { first, last };
+        }
+    }
+}
