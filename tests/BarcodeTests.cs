@@ -9,12 +9,6 @@ namespace RalvaNex.Tests
 {
     public class BarcodeTests
     {
-        class Manager : PRTManager
-        {
-            public Manager() : base(null, new PrinterList.PrinterData()) { }
-            public IPageLayoutEngine Engine { get { return LE; } }
-        }
-
         const string Xpg = @"<kbltxpg>
   <style>
     page { orientation: vertical; width: 600; height: 1000; }
@@ -36,10 +30,7 @@ namespace RalvaNex.Tests
         /// <summary>Lays out and prints the page into a bitmap, then reads each element's area back.</summary>
         static Dictionary<string, Result> PrintAndRead()
         {
-            var m = new Manager();
-            m.parseXpg(Xpg);
-            var page = (PageElement)m.Engine.BaseElement;
-            m.Engine.Layout();
+            PageElement page = new LayoutProbe(new PrinterList.PrinterData(), Xpg).Page;
             var ret = new Dictionary<string, Result>();
             using (var bmp = new Bitmap(600, 1000))
             {

@@ -7,13 +7,6 @@ namespace RalvaNex.Tests
 {
     public class LayoutTests
     {
-        /// <summary>Opens up the layout engine that PRTManager joins to the parser and style sheet.</summary>
-        class Manager : PRTManager
-        {
-            public Manager(PrinterList.PrinterData pd) : base(null, pd) { }
-            public IPageLayoutEngine Engine { get { return LE; } }
-        }
-
         const string Xpg = @"<?xml version=""1.0"" encoding=""utf-8""?>
 <kbltxpg>
   <kbltprop>
@@ -36,20 +29,11 @@ namespace RalvaNex.Tests
   </page>
 </kbltxpg>";
 
-        static PageElement Layout(Manager m)
-        {
-            m.parseXpg(Xpg);
-            var page = (PageElement)m.Engine.BaseElement;
-            m.Engine.Layout();
-            return page;
-        }
-
         [Fact]
         public void KbltPropReachesTheManager()
         {
             var pd = new PrinterList.PrinterData();
-            var m = new Manager(pd);
-            Layout(m);
+            var m = new LayoutProbe(pd, Xpg);
             Assert.Equal("Label2", m.PrinterName);
             Assert.Equal("Etikett", pd.Name);
             Assert.Equal(400, pd.PaperSizeW);
@@ -62,7 +46,7 @@ namespace RalvaNex.Tests
         [Fact]
         public void BoxesSplitTheirSpaceAndEachElementKeepsItsOwnPlace()
         {
-            PageElement page = Layout(new Manager(new PrinterList.PrinterData()));
+            PageElement page = new LayoutProbe(new PrinterList.PrinterData(), Xpg).Page;
             Assert.Equal(new SizeF(400, 200), page.Size);
             Assert.Equal(2, page.SubElements.Count);
             IElement row = page.SubElements[0];
@@ -79,7 +63,7 @@ namespace RalvaNex.Tests
         [Fact]
         public void TextAndBordersLandWhereTheStylePutsThem()
         {
-            PageElement page = Layout(new Manager(new PrinterList.PrinterData()));
+            PageElement page = new LayoutProbe(new PrinterList.PrinterData(), Xpg).Page;
             using (var bmp = new Bitmap(400, 200))
             using (Graphics g = Graphics.FromImage(bmp))
             {

@@ -70,16 +70,16 @@ namespace RalvaNex.Exceptions {
 			// Counts back from the index, capped at the source length; an index of -1 skips the
 			// loop and gives line 1, column 1.
 			for( int i = Math.Min(index, source.Length); i > 0; i-- ) {
-				// Columns are counted only until the first newline seen going backwards, which is
-				// the start of the current line.
-				if( !needToIncrementLine ) {
-					++col;
-				}
-                
 				// Example: source "a\nbc", index 3 gives line 2, column 2.
 				if (source[i - 1] == '\n') {
 					++line;
 					needToIncrementLine = true;
+				}
+
+				// Columns are counted only until the first newline seen going backwards, which is
+				// the start of the current line.
+				if( !needToIncrementLine ) {
+					++col;
 				}
 			}
 		}

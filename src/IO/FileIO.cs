@@ -575,9 +575,8 @@ namespace RalvaNex.IO
 
         public static string XmlDecode(string input, bool uml)
         {
-            // Decoding "&amp;" first turns "&amp;lt;" into "<" instead of "&lt;", so a decode does
-            // not always undo one encode.
-            input = input.Replace("&amp;", "&");
+            // "&amp;" is decoded last, so that "&amp;lt;" gives "&lt;" and a decode undoes one
+            // encode.
             input = input.Replace("&apos;", "'");
             input = input.Replace("&lt;", "<");
             input = input.Replace("&gt;", ">");
@@ -594,6 +593,7 @@ namespace RalvaNex.IO
                 input = input.Replace("&#223;", "ß");
             }
 
+            input = input.Replace("&amp;", "&");
             return input;
         }
 
