@@ -80,6 +80,23 @@ namespace RalvaNex.Tests
             }
         }
 
+        [Fact]
+        public void VerticalRowStaysVerticalInAShiftedSlot()
+        {
+            PageElement page = new LayoutProbe(new PrinterList.PrinterData(),
+                "<kbltxpg><style>page { width: 100; height: 100; } vr { border-size: 2; }</style><page id=\"pg\"><vr/></page></kbltxpg>").Page;
+            page.PrintOffsetX = 30;
+            page.PrintOffsetY = 20;
+            using (var bmp = new Bitmap(200, 200))
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                g.Clear(Color.White);
+                page.Print(page, g);
+                // the line runs down the left edge of the shifted slot
+                Assert.True(Dark(bmp, 30, 25) && Dark(bmp, 30, 115));
+            }
+        }
+
         static RectangleF Rect(IElement e)
         {
             return new RectangleF(e.Left, e.Top, e.Width, e.Height);

@@ -73,7 +73,7 @@ namespace RalvaNex.Elements
 			
 			g.DrawLine(myPen,
 				Left + objPage.PrintOffsetX + mOffsetX, Top + objPage.PrintOffsetY + mOffsetY,
-				Left + mOffsetX, Top + Height + mOffsetY );
+				Left + objPage.PrintOffsetX + mOffsetX, Top + objPage.PrintOffsetY + Height + mOffsetY );
 			
 			// Removes the clip so the next element is not limited to this box.
 			g.ResetClip();//前に設定された枠のみ影響します。
