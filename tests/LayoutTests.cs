@@ -1,10 +1,13 @@
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using RalvaNex.Elements;
 using RalvaNex.Interfaces.XPG;
 using Xunit;
 
 namespace RalvaNex.Tests
 {
+    [Collection("global")]
     public class LayoutTests
     {
         const string Xpg = @"<?xml version=""1.0"" encoding=""utf-8""?>
@@ -94,6 +97,27 @@ namespace RalvaNex.Tests
                 page.Print(page, g);
                 // the line runs down the left edge of the shifted slot
                 Assert.True(Dark(bmp, 30, 25) && Dark(bmp, 30, 115));
+            }
+        }
+
+        [Fact]
+        public void ImageElementShowsThePictureItsStyleNames()
+        {
+            using (var folders = new ServerFolders())
+            using (var red = new Bitmap(4, 4))
+            using (var bmp = new Bitmap(100, 100))
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                Directory.CreateDirectory(Path.Combine(folders.Sys, "img"));
+                using (Graphics rg = Graphics.FromImage(red))
+                    rg.Clear(Color.Red);
+                red.Save(Path.Combine(folders.Sys, "img", "red.png"), ImageFormat.Png);
+                PageElement page = new LayoutProbe(new PrinterList.PrinterData(),
+                    "<kbltxpg><style>page { width: 100; height: 100; } image { image: url(/img/red.png); }</style><page id=\"pg\"><image/></page></kbltxpg>").Page;
+                g.Clear(Color.White);
+                page.Print(page, g);
+                // the picture is stretched over the element
+                Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(50, 50).ToArgb());
             }
         }
 

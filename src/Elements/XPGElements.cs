@@ -105,7 +105,8 @@ namespace RalvaNex.Elements
 					// The file is loaded as soon as the path is set, so a bad path throws here
 					// rather than at print time. Setting null keeps the loaded image and only
 					// clears the path.
-					mImage = System.Drawing.Image.FromFile( value );
+					// Read as bytes first, so that backslash paths work under Mono too.
+					mImage = System.Drawing.Image.FromStream( new System.IO.MemoryStream( System.IO.File.ReadAllBytes( value ) ) );
 				}
 				mImagePath = value;
 			}

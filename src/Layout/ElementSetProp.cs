@@ -140,7 +140,7 @@ namespace RalvaNex.Layout
 						{
 							((ImageElement)o).ImagePath = s;
 						}
-						Image img = Image.FromFile(s);
+						Image img = Image.FromStream(new MemoryStream(File.ReadAllBytes(s)));
 						PropertyInfo fi = o.GetType().GetProperty("Image");
 						if (null != fi)
 						{
@@ -169,7 +169,7 @@ namespace RalvaNex.Layout
 			try
 			{
 				PropertyValue p = (PropertyValue)prop[0];
-				Image img = Image.FromFile(GetServerImage(p.Value));
+				Image img = Image.FromStream(new MemoryStream(File.ReadAllBytes(GetServerImage(p.Value))));
 
 				PropertyInfo fi = o.GetType().GetProperty("BackgroundImage");
 				if (null == fi)
