@@ -4,8 +4,8 @@ using System.Text;
 
 namespace RalvaNex.CSS {
 /// <summary>
-/// Reads the style sheet as UTF-8 text with its comments removed, and hands it out piece by piece
-/// to the CSSParser.
+/// Reads the style sheet as UTF-8 text and hands it out piece by piece to the CSSParser, passing
+/// over comments.
 /// </summary>
 public class CSSScanner {
 	string text;

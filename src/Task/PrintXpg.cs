@@ -47,7 +47,7 @@ namespace RalvaNex.Task
           mPM.Landscape = false;
           mPM.SheetPerPage = 1;
           // The start settings are the job's defaults; the layout's kbltprop overrides them.
-          string[] keys = { "printer", "paper-name", "paper-sheets", "paper-orient", "paper-gap" };
+          string[] keys = { SYM.SP_PRINTER, SYM.SPP_NAME, SYM.SPP_SHEETS, SYM.SPP_ORIENT, SYM.SPP_GAP };
           Action<string>[] setters = { mPM.SetPrinter, mPM.SetPaperName, mPM.SetPaperSheets, mPM.SetPaperOrient, mPM.SetPaperGap };
           for (int i = 0; i < keys.Length; i++)
           {
