@@ -49,19 +49,21 @@ namespace BarcodeNETWorkShop
             bmp.SetResolution(turned ? dpiY : dpiX, turned ? dpiX : dpiY);
             using (Graphics g = Graphics.FromImage(bmp))
             using (Brush fore = new SolidBrush(BarcodeColor))
+            // the texts keep their size in points at the bitmap's resolution
+            using (Font font = new Font(Font.FontFamily, Font.SizeInPoints * bmp.VerticalResolution / 72f, Font.Style, GraphicsUnit.Pixel))
             {
                 g.Clear(BackColor);
                 if (BackgroundImage != null)
                     g.DrawImage(BackgroundImage, 0, 0, w, h);
                 g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
                 var format = new StringFormat { Alignment = StringAlignment.Center };
-                string below = string.IsNullOrEmpty(CustomText) ? BarcodeText : CustomText;
-                float top = string.IsNullOrEmpty(TopText) ? 0 : g.MeasureString(TopText, Font).Height;
-                float bottom = string.IsNullOrEmpty(below) ? 0 : g.MeasureString(below, Font).Height;
+                string below = string.IsNullOrEmpty(CustomText) ? Symbology.Escape.Replace(BarcodeText, "") : CustomText;
+                float top = string.IsNullOrEmpty(TopText) ? 0 : g.MeasureString(TopText, font).Height;
+                float bottom = string.IsNullOrEmpty(below) ? 0 : g.MeasureString(below, font).Height;
                 if (top > 0)
-                    g.DrawString(TopText, Font, fore, new RectangleF(0, 0, w, top), format);
+                    g.DrawString(TopText, font, fore, new RectangleF(0, 0, w, top), format);
                 if (bottom > 0)
-                    g.DrawString(below, Font, fore, new RectangleF(0, h - bottom, w, bottom), format);
+                    g.DrawString(below, font, fore, new RectangleF(0, h - bottom, w, bottom), format);
                 DrawCode(g, fore, new RectangleF(0, top, w, Math.Max(1, h - top - bottom)));
                 if (ShowBorder)
                     using (var pen = new Pen(BarcodeColor, 1))

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using BarcodeNETWorkShop.Core;
 using ZXing;
 using ZXing.OneD;
@@ -15,6 +16,9 @@ namespace BarcodeNETWorkShop
     {
         /// <summary>Quiet zone of a 1D code, in modules, on each side.</summary>
         public const int QUIET_1D = 10;
+
+        /// <summary>The control's escapes in a barcode text, such as (&amp;FN1).</summary>
+        public static readonly Regex Escape = new Regex(@"\(&[A-Z0-9]{3}\)");
 
         /// <summary>The dark modules of a QR code, row by row.</summary>
         public static bool[,] EncodeQR(string text)
@@ -78,7 +82,7 @@ namespace BarcodeNETWorkShop
             // chosen by the type, so the switching escapes are dropped.
             string content = text.Replace("(&FN1)", "\u00f1").Replace("(&FN2)", "\u00f2")
                 .Replace("(&FN3)", "\u00f3").Replace("(&FN4)", "\u00f4");
-            content = System.Text.RegularExpressions.Regex.Replace(content, @"\(&[A-Z]{3}\)", "");
+            content = Escape.Replace(content, "");
             if (gs1 && !content.StartsWith("\u00f1"))
                 content = "\u00f1" + content;
             var hints = new Dictionary<EncodeHintType, object> { { EncodeHintType.FORCE_CODE_SET, name.Substring(name.Length - 1) } };
