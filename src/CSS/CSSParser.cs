@@ -52,9 +52,10 @@ public class CSSParser {
 	Selector ParseRule(string selectors, string body) {
 		Selector sel = new Selector();
 		foreach (string part in selectors.Split(',')) {
-			Match m = tagRx.Match(part.Trim());
-			if (!m.Success || part.Trim().Length == 0) throw new FormatException("Selektor '" + part.Trim() + "'");
-			sel.Tags.Add(new Tag(Group(m, "name"), Group(m, "class"), m.Groups["id"].Success ? m.Groups["id"].Value : null));
+			string tag = part.Trim();
+			Match m = tagRx.Match(tag);
+			if (!m.Success || tag.Length == 0) throw new FormatException("Selektor '" + tag + "'");
+			sel.Tags.Add(new Tag(Group(m, "name"), Group(m, "class"), Group(m, "id")));
 		}
 		foreach (string decl in body.Split(';')) {
 			if (decl.Trim().Length == 0) continue;
