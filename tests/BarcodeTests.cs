@@ -15,6 +15,7 @@ namespace RalvaNex.Tests
     #ean { barcode-type: EAN13; barcode: 4006381333931; }
     #c128 { barcode-type: CODE128B; barcode: ""Abc-123""; }
     #gs1 { barcode-type: EAN128C; barcode: "":FNC1:0104012345678901""; }
+    #qrright { qrcode: ""ABC123""; width: 600; height: 200; text-align: right; }
   </style>
   <page id=""pg"">
     <qrcode id=""qr"">Hallo QR 123</qrcode>
@@ -22,6 +23,7 @@ namespace RalvaNex.Tests
     <barcode id=""c128""/>
     <barcode id=""gs1""/>
     <barcode id=""none""/>
+    <qrcode id=""qrright""/>
   </page>
 </kbltxpg>";
 
@@ -43,7 +45,9 @@ namespace RalvaNex.Tests
                 reader.Options.TryHarder = true;
                 foreach (IElement e in page.SubElements)
                 {
-                    using (Bitmap part = bmp.Clone(new RectangleF(e.Left, e.Top, e.Width, e.Height), bmp.PixelFormat))
+                    // a right-aligned code is read from the element's right half only
+                    float x = e.TextAlign == "right" ? e.Left + e.Width / 2 : e.Left;
+                    using (Bitmap part = bmp.Clone(new RectangleF(x, e.Top, e.Left + e.Width - x, e.Height), bmp.PixelFormat))
                         ret[e.Props.ID] = reader.Decode(part);
                 }
             }
@@ -61,6 +65,12 @@ namespace RalvaNex.Tests
         public void QRcodeElementPrintsItsText()
         {
             AssertReads("qr", BarcodeFormat.QR_CODE, "Hallo QR 123");
+        }
+
+        [Fact]
+        public void QRcodeElementAlignedRightPrintsInTheRightHalf()
+        {
+            AssertReads("qrright", BarcodeFormat.QR_CODE, "ABC123");
         }
 
         [Fact]

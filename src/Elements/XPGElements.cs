@@ -318,6 +318,8 @@ namespace RalvaNex.Elements
             g.SetClip(r); //枠正工房してを設定する
 
             Bitmap qrIamge = new Bitmap(this.QRcodeImage); //返回的是Image，请转换为Bitmap。
+            // Mono gives a new Bitmap a resolution of 0, Windows the screen's 96 dpi.
+            qrIamge.SetResolution(96, 96);
 
 			int w = qrIamge.Width;
 			int h = qrIamge.Height;
