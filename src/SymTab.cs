@@ -114,12 +114,11 @@ namespace RalvaNex
 		{
 			if (newPrev != this as ISymTab)
 			{
-				mPrev = newPrev;
-				SymTab run = mPrev as SymTab;
+				SymTab run = newPrev as SymTab;
 				bool found = false;
 				while (!found)
 				{
-					if (run == mGlobal)
+					if (run == mGlobal || run == null)
 					{
 						found = true;
 					}
@@ -132,6 +131,7 @@ namespace RalvaNex
 						run = run.mPrev as SymTab;
 					}
 				}
+				mPrev = newPrev;
 			}
 		}
 
@@ -232,6 +232,7 @@ namespace RalvaNex
 				p = (SymTab)p.mPrev;
 			}
 			string sym = key.ToUpper();
+			if (sym == "") { throw new Exception(String.Format("empty key value \n{0}", Environment.StackTrace)); }
 			if (p.mSymbols.ContainsKey(sym))
 			{
 				p.mSymbols.Remove(sym);
@@ -293,7 +294,7 @@ namespace RalvaNex
 			int i = 0;
 			SymTab run = this;
 			StringBuilder sb = new StringBuilder(2048);
-			sb.AppendFormat("-- this " + mName + " -------------\r\n");
+			sb.Append("-- this " + mName + " -------------\r\n");
 			sb.AppendFormat("created at: {0}\r\n", mCreator);
 			sb.AppendFormat("- - - - - - - - - - - - - - - - - - - - - - -\r\n");
 			while (true)
@@ -310,7 +311,7 @@ namespace RalvaNex
 				}
 				run = (SymTab)run.mPrev;
 				i++;
-				sb.AppendFormat("-- Prev " + i.ToString() + ": " + run.Name + " -------------\r\n");
+				sb.Append("-- Prev " + i.ToString() + ": " + run.Name + " -------------\r\n");
 				sb.AppendFormat("created at: {0}\r\n", run.Creator);
 				sb.AppendFormat("- - - - - - - - - - - - - - - - - - - - - - -\r\n");
 			}

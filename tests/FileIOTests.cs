@@ -51,8 +51,8 @@ namespace RalvaNex.Tests
             byte[] text = Encoding.UTF8.GetBytes("<a>Grüße</a>");
             byte[] utf8 = new byte[] { 0xEF, 0xBB, 0xBF };
             Assert.Equal("<a>Grüße</a>", FileIO.ReadTextFile(Write("u8", Combine(utf8, text))));
-            Assert.Equal("<a>Grüße</a>", FileIO.ReadTextFile(Write("u16", Combine(new byte[] { 0xFF, 0xFE }, Encoding.Unicode.GetBytes("<a>Grüße</a>")))).TrimStart('\uFEFF'));
-            Assert.Equal("<a>Grüße</a>", FileIO.ReadTextFile(Write("be", Combine(new byte[] { 0xFE, 0xFF }, Encoding.BigEndianUnicode.GetBytes("<a>Grüße</a>")))).TrimStart('\uFEFF'));
+            Assert.Equal("<a>Grüße</a>", FileIO.ReadTextFile(Write("u16", Combine(new byte[] { 0xFF, 0xFE }, Encoding.Unicode.GetBytes("<a>Grüße</a>")))));
+            Assert.Equal("<a>Grüße</a>", FileIO.ReadTextFile(Write("be", Combine(new byte[] { 0xFE, 0xFF }, Encoding.BigEndianUnicode.GetBytes("<a>Grüße</a>")))));
             // without a mark the text is code page 1252, or the encoding given
             Assert.Equal("<a>Grüße</a>", FileIO.ReadTextFile(Write("cp", Encoding.GetEncoding(1252).GetBytes("<a>Grüße</a>"))));
             Assert.Equal("<a>Grüße</a>", FileIO.ReadTextFileEnc(Write("enc", text), Encoding.UTF8));
@@ -119,6 +119,10 @@ namespace RalvaNex.Tests
             Assert.Equal("", FileIO.getImgSubPath("A-B_C"));
             Assert.Equal(@"M1\artikel\ABCD\a_b_c_d_e", FileIO.getRelPath("artikel", "a*b/c:d?e", "ABCD", "M1"));
             Assert.Equal(@"M1\artikel\a_b", FileIO.getRelPath("artikel", "a/b", "_no_", "M1"));
+            // a key stays one name inside its folder
+            Assert.Equal(@"M1\artikel\_", FileIO.getRelPath("artikel", "..", "_no_", "M1"));
+            Assert.Equal(@"M1\artikel\.._x", FileIO.getRelPath("artikel", @"..\x", "_no_", "M1"));
+            Assert.Equal(@"ABCD\.._x", FileIO.getDBRelPath(@"..\x", "ABCD"));
             Assert.Equal(@"ABCD\a_b_c?", FileIO.getDBRelPath("a/b:c?", "ABCD"));
             Assert.Equal("a_b", FileIO.getDBRelPath("a/b", "abc"));
         }
@@ -137,6 +141,10 @@ namespace RalvaNex.Tests
             FileIO.B64ImageToFile(png, MemoryIO.ImageToB64(img, ImageFormat.Png), ImageFormat.Png);
             Assert.Equal(Color.Red.ToArgb(), new Bitmap(png).GetPixel(2, 1).ToArgb());
             Assert.Equal(Convert.ToBase64String(File.ReadAllBytes(png)) + Environment.NewLine, FileIO.ReadFileAsB64(png));
+            // a file of more than one block still decodes as one
+            byte[] big = new byte[5000];
+            new Random(1).NextBytes(big);
+            Assert.Equal(big, Convert.FromBase64String(FileIO.ReadFileAsB64(Write("big", big))));
         }
     }
 }

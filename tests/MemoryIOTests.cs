@@ -30,7 +30,10 @@ namespace RalvaNex.Tests
         {
             Assert.Equal(new List<string> { "a", "b;c", "", "d" }, MemoryIO.splitCSVLineBySemicolon("a;\"b;c\";;d"));
             Assert.Equal(new List<string> { "a", "b,c" }, MemoryIO.splitCSVLineByComma("a,\"b,c\""));
-            Assert.Equal(new List<string> { "a", "b" }, MemoryIO.splitCSVLineByTab("a\tb\t"));
+            // a delimiter at the end ends an empty last field
+            Assert.Equal(new List<string> { "a", "b", "" }, MemoryIO.splitCSVLineByTab("a\tb\t"));
+            // a doubled quote in a quoted field is one quote, as encodeCSV writes it
+            Assert.Equal(new List<string> { "say \"hi\"", "x" }, MemoryIO.splitCSVLineBySemicolon(MemoryIO.encodeCSV(";", "say \"hi\"") + ";x"));
             // CR LF is one break, a quoted break stays in its line with its quotes
             Assert.Equal(new List<string> { "l1", "l2", "\"x\ny\"", "l4" }, MemoryIO.splitIntoLines("l1\r\nl2\n\"x\ny\"\rl4"));
             Assert.Empty(MemoryIO.splitCSVLine("", ';'));

@@ -54,6 +54,9 @@ namespace RalvaNex.Tests
             b.MoveSymtab(c);
             Assert.Same(c, b.Prev);
             Assert.Throws<CircleDetectionException>(() => c.MoveSymtab(b));
+            // the refused link is not kept
+            Assert.Same(SymTab.global, c.Prev);
+            Assert.False(c.IsSet("nothing-here"));
         }
 
         [Fact]

@@ -76,8 +76,12 @@ namespace RalvaNex.Tests
             new DirectoryIO().walkFoldersFilter(root, "*.txt", (p, f, filter) => { seen.Add(f + filter); return false; });
             Assert.Equal(new[] { "x.txt*.txt", "z.txt*.txt" }, seen);
             seen.Clear();
-            new DirectoryIO().walkFolders(root, (p, f, filter) => { seen.Add(f); return true; });
+            var walker = new DirectoryIO();
+            walker.walkFolders(root, (p, f, filter) => { seen.Add(f); return true; });
             Assert.Single(seen);
+            // a stop ends that walk only
+            walker.walkFolders(root, (p, f, filter) => { seen.Add(f); return false; });
+            Assert.Equal(4, seen.Count);
         }
 
         [Fact]

@@ -14,11 +14,13 @@ namespace RalvaNex.IO
         /// </summary>
         public void walkFolders(string Directory, WalkFolderDelegate func)
         {
+            this.exitFlag = false;
             this.walkFolders(new DirectoryInfo(Directory), null, func);
         }
 
         public void walkFoldersFilter(string Directory, string filter, WalkFolderDelegate func)
         {
+            this.exitFlag = false;
             this.walkFolders(new DirectoryInfo(Directory), filter, func);
         }
 
@@ -31,8 +33,7 @@ namespace RalvaNex.IO
             {
                 foreach (DirectoryInfo subDi in di.GetDirectories())
                 {
-                    // exitFlag is never reset, so once a callback stops one walk, later walks on
-                    // the same instance visit nothing.
+                    // exitFlag is reset when a walk starts, so a stop ends only that walk.
                     if (this.exitFlag)
                     {
                         break;

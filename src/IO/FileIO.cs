@@ -29,13 +29,11 @@ namespace RalvaNex.IO
                 }
                 else if ((ba[0] == 0xFF) && (ba[1] == 0xFE) && (ba[2] == 0x3C))
                 {
-                    // The whole array is decoded, so the byte order mark stays at the start of the
-                    // returned string.
-                    return Encoding.Unicode.GetString(ba);
+                    return Encoding.Unicode.GetString(ba, 2, l - 2);
                 }
                 else if ((ba[1] == 0xFF) && (ba[0] == 0xFE))
                 {
-                    return Encoding.BigEndianUnicode.GetString(ba);
+                    return Encoding.BigEndianUnicode.GetString(ba, 2, l - 2);
                 }
                 else
                 {
@@ -65,11 +63,11 @@ namespace RalvaNex.IO
                 }
                 else if ((ba[0] == 0xFF) && (ba[1] == 0xFE))
                 {
-                    return Encoding.Unicode.GetString(ba); // skip unicode ( UTF16 LE ) preamble
+                    return Encoding.Unicode.GetString(ba, 2, l - 2); // skip unicode ( UTF16 LE ) preamble
                 }
                 else if ((ba[1] == 0xFF) && (ba[0] == 0xFE))
                 {
-                    return Encoding.BigEndianUnicode.GetString(ba); // skip unicode ( UTF16 BE ) preamble
+                    return Encoding.BigEndianUnicode.GetString(ba, 2, l - 2); // skip unicode ( UTF16 BE ) preamble
                 }
                 else
                 {
@@ -80,7 +78,7 @@ namespace RalvaNex.IO
                         if (((ba[0] == 0x00) && (ba[1] == 0x00) && (ba[2] == 0xfe) && (ba[3] == 0xff))
                             || ((ba[0] == 0xff) && (ba[1] == 0xfe) && (ba[2] == 0x00) && (ba[3] == 0x00)))
                         {
-                            return Encoding.UTF32.GetString(ba); // skip unicode ( UTF32 ) preamble
+                            return (ba[0] == 0x00 ? new UTF32Encoding(true, true) : Encoding.UTF32).GetString(ba, 4, l - 4); // skip unicode ( UTF32 ) preamble
                         }
                     }
 
@@ -119,11 +117,11 @@ namespace RalvaNex.IO
                 }
                 else if ((ba[0] == 0xFF) && (ba[1] == 0xFE) && (ba[2] == 0x3C))
                 {
-                    return Encoding.Unicode.GetString(ba); // skip unicode ( UTF16 LE ) preamble
+                    return Encoding.Unicode.GetString(ba, 2, l - 2); // skip unicode ( UTF16 LE ) preamble
                 }
                 else if ((ba[1] == 0xFF) && (ba[0] == 0xFE))
                 {
-                    return Encoding.BigEndianUnicode.GetString(ba); // skip unicode ( UTF16 BE ) preamble
+                    return Encoding.BigEndianUnicode.GetString(ba, 2, l - 2); // skip unicode ( UTF16 BE ) preamble
                 }
                 else
                 {
@@ -152,11 +150,11 @@ namespace RalvaNex.IO
                 }
                 else if ((ba[0] == 0xFF) && (ba[1] == 0xFE) && (ba[2] == 0x3C))
                 {
-                    return Encoding.Unicode.GetString(ba); // skip unicode ( UTF16 LE ) preamble
+                    return Encoding.Unicode.GetString(ba, 2, l - 2); // skip unicode ( UTF16 LE ) preamble
                 }
                 else if ((ba[1] == 0xFF) && (ba[0] == 0xFE))
                 {
-                    return Encoding.BigEndianUnicode.GetString(ba); // skip unicode ( UTF16 BE ) preamble
+                    return Encoding.BigEndianUnicode.GetString(ba, 2, l - 2); // skip unicode ( UTF16 BE ) preamble
                 }
                 else
                 {
@@ -165,7 +163,7 @@ namespace RalvaNex.IO
                         if (((ba[0] == 0x00) && (ba[1] == 0x00) && (ba[2] == 0xfe) && (ba[3] == 0xff))
                             || ((ba[0] == 0xff) && (ba[1] == 0xfe) && (ba[2] == 0x00) && (ba[3] == 0x00)))
                         {
-                            return Encoding.UTF32.GetString(ba); // skip unicode ( UTF32 ) preamble
+                            return (ba[0] == 0x00 ? new UTF32Encoding(true, true) : Encoding.UTF32).GetString(ba, 4, l - 4); // skip unicode ( UTF32 ) preamble
                         }
                     }
 
@@ -486,9 +484,9 @@ namespace RalvaNex.IO
         public static string ReadFileAsB64(string file)
         {
             var fileInfo = new FileInfo(file);
-            // The input is cut into 4096-byte blocks, each encoded and ended by a line break; 4096
+            // The input is cut into 4095-byte blocks, each encoded and ended by a line break; 4095
             // divides by three, so only the last block can carry padding.
-            int maxBytes = 4096;
+            int maxBytes = 4095;
 
             if (fileInfo.Exists)
             {
@@ -633,7 +631,7 @@ namespace RalvaNex.IO
         {
             string relPath;
 
-            string keyval2 = Regex.Replace(keyval, "[*\\/:?]", "_");
+            string keyval2 = Regex.Replace(keyval, "[*\\\\/:?]|^\\.\\.?$", "_");
 
             // Sub paths of three characters or fewer, like the "_no_" marker, are left out.
             if (sub != "_no_" && sub.Length > 3)
@@ -653,7 +651,7 @@ namespace RalvaNex.IO
         ///</summary>
         public static string getDBRelPath(string keyval, string sub)
         {
-            string keyval2 = Regex.Replace(keyval, "[*\\/:]", "_");
+            string keyval2 = Regex.Replace(keyval, "[*\\\\/:]|^\\.\\.?$", "_");
 
             if (sub != "_no_" && sub.Length > 3)
             {
@@ -705,8 +703,10 @@ namespace RalvaNex.IO
 
         public static void B64ImageToFile(string path, string image_b64, ImageFormat fmt)
         {
-            Image img = MemoryIO.B64ToImage(image_b64);
-            FileIO.WriteImageFile(path, img, fmt);
+            using (Image img = MemoryIO.B64ToImage(image_b64))
+            {
+                FileIO.WriteImageFile(path, img, fmt);
+            }
         }
 
         public static bool IsFileBeingUsed(string path)

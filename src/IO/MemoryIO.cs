@@ -184,8 +184,11 @@ namespace RalvaNex.IO
 					{
 						oneSplit.Append(c);
 					}
-					// A doubled quote toggles twice, so "" inside a quoted field disappears
-					// instead of becoming one quote.
+					// A doubled quote inside a quoted field stands for one quote.
+					else if (!inString && curPos > 0 && line[curPos - 1] == '"')
+					{
+						oneSplit.Append(c);
+					}
 					inString = !inString;
 				}
 				else
@@ -195,15 +198,19 @@ namespace RalvaNex.IO
 
 				curPos++;
 
-				// The last field is flushed when the final character is read. A trailing delimiter
-				// or line break therefore adds no empty field, and an empty input yields an empty
-				// list.
+				// The last field is flushed when the final character is read. A trailing line
+				// break adds no empty line, and an empty input yields an empty list.
 				if (nextLine || curPos == line.Length)
 				{
 					retList.Add(oneSplit.ToString());
 					oneSplit.Clear();
 					nextLine = false;
 				}
+			}
+			// A delimiter as the last character ends an empty last field.
+			if (delim != '\0' && line.Length > 0 && line[line.Length - 1] == delim && !inString)
+			{
+				retList.Add("");
 			}
 			return retList;
 		}
