@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Globalization;
 using System.Drawing.Imaging;
 using System.IO;
 using RalvaNex.Elements;
@@ -118,6 +119,42 @@ namespace RalvaNex.Tests
                 page.Print(page, g);
                 // the picture is stretched over the element
                 Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(50, 50).ToArgb());
+                // a background image is drawn at the element's top left corner
+                page = new LayoutProbe(new PrinterList.PrinterData(),
+                    "<kbltxpg><style>page { width: 100; height: 100; } #b { background-image: url(/img/red.png); }</style><page id=\"pg\"><box/><box id=\"b\"/></page></kbltxpg>").Page;
+                g.Clear(Color.White);
+                page.Print(page, g);
+                Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(51, 1).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(1, 1).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void ARuleSharedByTwoElementsKeepsEachOnesPlace()
+        {
+            PageElement page = new LayoutProbe(new PrinterList.PrinterData(),
+                "<kbltxpg><style>page { width: 100; height: 50; } label { left: 0; }</style><page id=\"pg\"><label>A</label><label>B</label></page></kbltxpg>").Page;
+            Assert.Equal(0, page.SubElements[0].Left);
+            Assert.Equal(50, page.SubElements[1].Left);
+        }
+
+        [Fact]
+        public void FractionalLengthsReadTheSameUnderACommaCulture()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                PageElement page = new LayoutProbe(new PrinterList.PrinterData(),
+                    "<kbltxpg><style>page { width: 100; height: 50; } #a { width: 20.5; margin-top: 1.5; } label { font-size: 7.5; }</style><page id=\"pg\"><box id=\"a\"/><label>B</label></page></kbltxpg>").Page;
+                Assert.Equal(new RectangleF(0, 0, 20.5f, 50), Rect(page.SubElements[0]));
+                Assert.Equal(1.5f, page.SubElements[0].MarginTop);
+                Assert.Equal(new RectangleF(20.5f, 0, 79, 50), Rect(page.SubElements[1]));
+                Assert.Equal(7.5f, page.SubElements[1].Font.Size);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
             }
         }
 

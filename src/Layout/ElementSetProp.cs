@@ -8,6 +8,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
 using System.Text;
+using System.Globalization;
 using RalvaNex.Interfaces;
 using RalvaNex.Interfaces.XPG;
 using RalvaNex.Elements;
@@ -148,6 +149,7 @@ namespace RalvaNex.Layout
 						}
 						else
 						{
+							img.Dispose();
 							LoggingService.Debug("Image-Prop nex.");
 						}
 					}
@@ -174,6 +176,8 @@ namespace RalvaNex.Layout
 				PropertyInfo fi = o.GetType().GetProperty("BackgroundImage");
 				if (null == fi)
 					SetImage(css, o, prop);
+				else
+					fi.SetValue(o, img, null);
 			}
 			catch (Exception ex)
 			{
@@ -244,7 +248,7 @@ namespace RalvaNex.Layout
 						return Convert.ToDouble(p.Value) * val / 100;
 					}
 					else
-					 return Convert.ToDouble(p.Value);
+					 return Convert.ToDouble(p.Value, CultureInfo.InvariantCulture);
 				}
 			}
 			catch (Exception ex)
@@ -310,7 +314,7 @@ namespace RalvaNex.Layout
 				try
 				{
 					PropertyInfo pi = o.GetType().GetProperty(propName);			
-					float f = (float) Convert.ToDouble(p.Value);
+					float f = (float) Convert.ToDouble(p.Value, CultureInfo.InvariantCulture);
 					pi.SetValue(o, f, null);
 				}
 				catch (Exception ex)

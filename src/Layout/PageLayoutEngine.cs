@@ -2,6 +2,7 @@ namespace RalvaNex.Layout
 {
     using System.Collections;
     using System.Drawing;
+    using System.Globalization;
 
     using RalvaNex.CSS.Model;
     using RalvaNex.Elements;
@@ -325,25 +326,25 @@ namespace RalvaNex.Layout
                     // These margin values must be plain numbers; a unit or percent string makes
                     // Convert.ToSingle throw.
                     iEle.MarginTop =
-                        System.Convert.ToSingle(mCSS.GetStrProp(stdStyle, "margin-top", "0"));
+                        System.Convert.ToSingle(mCSS.GetStrProp(stdStyle, "margin-top", "0"), CultureInfo.InvariantCulture);
                 }
 
                 if (stdStyle.Contains("margin-bottom"))
                 {
                     iEle.MarginBottom =
-                        System.Convert.ToSingle(mCSS.GetStrProp(stdStyle, "margin-bottom", "0"));
+                        System.Convert.ToSingle(mCSS.GetStrProp(stdStyle, "margin-bottom", "0"), CultureInfo.InvariantCulture);
                 }
 
                 if (stdStyle.Contains("margin-left"))
                 {
                     iEle.MarginLeft =
-                        System.Convert.ToSingle(mCSS.GetStrProp(stdStyle, "margin-left", "0"));
+                        System.Convert.ToSingle(mCSS.GetStrProp(stdStyle, "margin-left", "0"), CultureInfo.InvariantCulture);
                 }
 
                 if (stdStyle.Contains("margin-right"))
                 {
                     iEle.MarginRight =
-                        System.Convert.ToSingle(mCSS.GetStrProp(stdStyle, "margin-right", "0"));
+                        System.Convert.ToSingle(mCSS.GetStrProp(stdStyle, "margin-right", "0"), CultureInfo.InvariantCulture);
                 }
             }
 

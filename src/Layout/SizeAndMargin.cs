@@ -2,6 +2,7 @@ namespace RalvaNex.Layout
 {
     using System.Collections;
     using System.Drawing;
+    using System.Globalization;
 
     using RalvaNex.CSS.Model;
     using RalvaNex.XPG;
@@ -141,7 +142,7 @@ namespace RalvaNex.Layout
             }
             else
             {
-                return (float)System.Convert.ToDouble(val.Value);
+                return (float)System.Convert.ToDouble(val.Value, CultureInfo.InvariantCulture);
             }
         }
     }

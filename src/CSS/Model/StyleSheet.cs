@@ -494,9 +494,8 @@ namespace RalvaNex.CSS.Model
                     }
                     else
                     {
-                        // A non-percent value is parsed in the current culture without any
-                        // separator adjustment.
-                        return (float)System.Convert.ToDouble(pv.Value);
+                        // A non-percent value is read with a decimal point, as CSS writes it.
+                        return (float)System.Convert.ToDouble(pv.Value, CultureInfo.InvariantCulture);
                     }
                 }
             }
@@ -532,8 +531,8 @@ namespace RalvaNex.CSS.Model
         {
             if (css.Contains(prop))
             {
-                // Parsed with the current culture's decimal separator.
-                return (float)System.Convert.ToDouble(((PropertyValue)((ArrayList)css[prop])[0]).Value);
+                // Read with a decimal point, as CSS and SetFloatProp write it.
+                return (float)System.Convert.ToDouble(((PropertyValue)((ArrayList)css[prop])[0]).Value, CultureInfo.InvariantCulture);
             }
             return def;
         }
@@ -590,8 +589,8 @@ namespace RalvaNex.CSS.Model
         /// <param name="val">value</param>
         public void SetFloatProp(Hashtable css, String prop, float val)
         {
-            // Float text uses the current culture, so 1.5 may be stored as "1,5".
-            SetStrProp(css, prop, val + "");
+            // Float text uses a decimal point, so 1.5 is stored as "1.5" in every culture.
+            SetStrProp(css, prop, val.ToString(CultureInfo.InvariantCulture));
         }
 
 
@@ -617,10 +616,13 @@ namespace RalvaNex.CSS.Model
         /// <param name="val">value</param>
         private void SetStrProp(Hashtable css, String prop, String val)
         {
-            // An existing entry has its first value overwritten in place and retyped as String
-            // with Unit.EX, and later values in its list stay. A new entry gets a one-item list.
+            // An existing entry gets a copy of its list whose first value is replaced by a String
+            // with Unit.EX, and later values in its list stay; the selector rule the list came
+            // from keeps its own values. A new entry gets a one-item list.
             if (css.Contains(prop))
             {
+                css[prop] = new ArrayList((ArrayList)css[prop]);
+                ((ArrayList)css[prop])[0] = new PropertyValue();
                 ((PropertyValue)((ArrayList)css[prop])[0]).Value = val;
                 ((PropertyValue)((ArrayList)css[prop])[0]).Type = VType.String;
                 ((PropertyValue)((ArrayList)css[prop])[0]).Unit = Unit.EX;
