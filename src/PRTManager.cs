@@ -315,6 +315,9 @@ namespace RalvaNex
 			{
 				LoggingService.Debug("parseXpg: " + es.Message);
 				LoggingService.DebugFormatted6("StackTrace: {0}", es.StackTrace);
+				// A page that does not parse stops the job, rather than the previous page being
+				// printed in its place.
+				throw;
 			}
 		}
 

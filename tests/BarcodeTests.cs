@@ -15,7 +15,7 @@ namespace RalvaNex.Tests
     #ean { barcode-type: EAN13; barcode: 4006381333931; }
     #c128 { barcode-type: CODE128B; barcode: ""Abc-123""; }
     #gs1 { barcode-type: EAN128C; barcode: "":FNC1:0104012345678901""; }
-    #qrright { qrcode: ""ABC123""; width: 600; height: 200; text-align: right; }
+    #qrright { qrcode: ""ABC123""; width: 600; height: 200; text-align: right; version: 2; correctionlevel: H; }
   </style>
   <page id=""pg"">
     <qrcode id=""qr"">Hallo QR 123</qrcode>
@@ -29,12 +29,17 @@ namespace RalvaNex.Tests
 
         static readonly Dictionary<string, Result> Read = PrintAndRead();
 
-        /// <summary>Lays out and prints the page into a bitmap, then reads each element's area back.</summary>
+        /// <summary>
+        /// Lays out and prints the page into a bitmap, shifted by a print offset, then reads each
+        /// element's area back.
+        /// </summary>
         static Dictionary<string, Result> PrintAndRead()
         {
             PageElement page = new LayoutProbe(new PrinterList.PrinterData(), Xpg).Page;
+            page.PrintOffsetX = 100;
+            page.PrintOffsetY = 20;
             var ret = new Dictionary<string, Result>();
-            using (var bmp = new Bitmap(600, 1000))
+            using (var bmp = new Bitmap(700, 1020))
             {
                 using (Graphics g = Graphics.FromImage(bmp))
                 {
@@ -45,9 +50,9 @@ namespace RalvaNex.Tests
                 reader.Options.TryHarder = true;
                 foreach (IElement e in page.SubElements)
                 {
-                    // a right-aligned code is read from the element's right half only
-                    float x = e.TextAlign == "right" ? e.Left + e.Width / 2 : e.Left;
-                    using (Bitmap part = bmp.Clone(new RectangleF(x, e.Top, e.Left + e.Width - x, e.Height), bmp.PixelFormat))
+                    // a right-aligned code is read from the square at the element's right end only
+                    float x = e.TextAlign == "right" ? e.Left + e.Width - System.Math.Min(e.Width, e.Height) : e.Left;
+                    using (Bitmap part = bmp.Clone(new RectangleF(x + 100, e.Top + 20, e.Left + e.Width - x, e.Height), bmp.PixelFormat))
                         ret[e.Props.ID] = reader.Decode(part);
                 }
             }
@@ -71,13 +76,15 @@ namespace RalvaNex.Tests
         public void QRcodeElementAlignedRightPrintsInTheRightHalf()
         {
             AssertReads("qrright", BarcodeFormat.QR_CODE, "ABC123");
+            // the style's correction level reaches the encoder
+            Assert.Equal("H", Read["qrright"].ResultMetadata[ResultMetadataType.ERROR_CORRECTION_LEVEL]);
         }
 
         [Fact]
         public void BarcodeElementsPrintTheirStyledCodes()
         {
             AssertReads("ean", BarcodeFormat.EAN_13, "4006381333931");
-            AssertReads("c128", BarcodeFormat.CODE_128, "ABC-123");
+            AssertReads("c128", BarcodeFormat.CODE_128, "Abc-123");
             AssertReads("gs1", BarcodeFormat.CODE_128, "0104012345678901");
             // GS1-128: the code starts with FNC1
             Assert.Equal("]C1", Read["gs1"].ResultMetadata[ResultMetadataType.SYMBOLOGY_IDENTIFIER]);
@@ -86,7 +93,7 @@ namespace RalvaNex.Tests
         [Fact]
         public void BarcodeElementWithoutCodePrintsTheSampleData()
         {
-            AssertReads("none", BarcodeFormat.QR_CODE, "BELRAREX-C ERP-DATASERVER");
+            AssertReads("none", BarcodeFormat.QR_CODE, "Belrarex-C ERP-DataServer");
         }
     }
 }

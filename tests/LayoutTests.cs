@@ -121,11 +121,13 @@ namespace RalvaNex.Tests
                 Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(50, 50).ToArgb());
                 // a background image is drawn at the element's top left corner
                 page = new LayoutProbe(new PrinterList.PrinterData(),
-                    "<kbltxpg><style>page { width: 100; height: 100; } #b { background-image: url(/img/red.png); }</style><page id=\"pg\"><box/><box id=\"b\"/></page></kbltxpg>").Page;
+                    "<kbltxpg><style>page { width: 80; height: 80; } #b { background-image: url(/img/red.png); }</style><page id=\"pg\"><box/><box id=\"b\"/></page></kbltxpg>").Page;
+                page.PrintOffsetX = 10;
+                page.PrintOffsetY = 20;
                 g.Clear(Color.White);
                 page.Print(page, g);
-                Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(51, 1).ToArgb());
-                Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(1, 1).ToArgb());
+                Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(51, 21).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(11, 21).ToArgb());
             }
         }
 
@@ -156,6 +158,54 @@ namespace RalvaNex.Tests
             {
                 CultureInfo.CurrentCulture = culture;
             }
+        }
+
+        [Fact]
+        public void APageThatDoesNotParseStopsTheJob()
+        {
+            var m = new LayoutProbe(new PrinterList.PrinterData(), Xpg);
+            Assert.ThrowsAny<System.Exception>(() => m.parseXpg("<kbltxpg><page id=\"pg\">"));
+        }
+
+        [Fact]
+        public void WrappedLinesFitTheElement()
+        {
+            using (var bmp = new Bitmap(10, 10))
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                var label = new LabelElement();
+                // a line ends before the character that overflows
+                label.Width = 40;
+                label.Text = "WWWWWWWWWW";
+                AssertLinesFit(label, label.wordWrapText(g.MeasureString(label.Text, label.Font), g), g);
+                // also when only the last character overflows
+                label.Text = "ABCDEF";
+                label.Width = (g.MeasureString("ABCDE", label.Font).Width + g.MeasureString("ABCDEF", label.Font).Width) / 2;
+                string wrapped = label.wordWrapText(g.MeasureString(label.Text, label.Font), g);
+                Assert.Contains("\n", wrapped);
+                AssertLinesFit(label, wrapped, g);
+            }
+        }
+
+        static void AssertLinesFit(LabelElement label, string text, Graphics g)
+        {
+            foreach (string line in text.Split(new[] { System.Environment.NewLine }, System.StringSplitOptions.None))
+                Assert.True(g.MeasureString(line, label.Font).Width <= label.Width, line + " is wider than " + label.Width);
+        }
+
+        [Fact]
+        public void CopyAllCopiesTheChildren()
+        {
+            var source = new BoxElement();
+            var child = new LabelElement();
+            child.Text = "a";
+            source.Add(child);
+            var copy = new BoxElement();
+            copy.CopyAll(source);
+            copy.SubElements[0].Text = "b";
+            Assert.Equal("a", child.Text);
+            Assert.Same(source, child.Parent);
+            Assert.Same(copy, copy.SubElements[0].Parent);
         }
 
         static RectangleF Rect(IElement e)

@@ -197,7 +197,8 @@ namespace RalvaNex.Elements
             }
 
             // Spec 1 blanks the control's caption with a single space; any other value clears the
-            // base text so BaseElement.Print draws no caption.
+            // base text so BaseElement.Print draws no caption, and puts it back afterwards.
+            string text = mText;
             if (this.mBarcodeSpec == 1)
             {
                 mBC.CustomText = " ";
@@ -255,9 +256,9 @@ namespace RalvaNex.Elements
             // mit den dpi habe ich auch probleme
             if (this.Width != 0 && this.Height != 0)
             {
-                // With a non-zero size the bitmap is stretched to the full element, so the
-                // alignment offsets only shift it, and it may reach past the clip.
-                g.DrawImage(pic, this.Left + left, this.Top + top, this.Width, this.Height);
+                // With a non-zero size the bitmap is stretched over the full element at the page
+                // offset, so it fills the box and the alignment offsets have nothing to move.
+                g.DrawImage(pic, this.Left + pg.PrintOffsetX, this.Top + pg.PrintOffsetY, this.Width, this.Height);
             }
             else
             {
@@ -265,10 +266,12 @@ namespace RalvaNex.Elements
                 // at the element's corner.
                 g.DrawImage(pic, this.Left + pg.PrintOffsetX, this.Top + pg.PrintOffsetY);
             }
+            pic.Dispose();
 
             // The base pass runs after the image so that borders, children and text are drawn on
             // top of it.
             base.Print(page, g);
+            mText = text;
 
             // reset the clip area  
             g.ResetClip();
@@ -295,9 +298,8 @@ namespace RalvaNex.Elements
 			{
 				return mBC.BarcodeText;
 			}
-			// The text is upper-cased on every assignment, so reading it back never returns
-			// lower-case letters; a null value throws.
-			set { mBC.BarcodeText = value.ToUpper(); }
+			// The text is kept as given, lower-case letters included.
+			set { mBC.BarcodeText = value; }
         }
 
         // properties that direct their calls to the BarcodeNET control.

@@ -473,7 +473,7 @@ namespace RalvaNex.Elements
 
 			// Print the element's background
 			if (BackgroundImage != null)
-				g.DrawImage(mBkgndImage, Left, Top);
+				g.DrawImage(mBkgndImage, Left + pg.PrintOffsetX, Top + pg.PrintOffsetY);
 
 			// print the element's subelements
 			foreach(IElement el in mList)        
@@ -494,10 +494,11 @@ namespace RalvaNex.Elements
 			// Print the element's border
 			if (Border)
 			{
-				// The pen is made again on every print and is never disposed.
+				// The pen is made again on every print and disposed after drawing.
 				Pen bpen = new Pen(BorderColor, BorderSize);
 				bpen.DashStyle = BorderStyle;
 				g.DrawRectangle(bpen, Left + pg.PrintOffsetX, Top + pg.PrintOffsetY, Width, Height);
+				bpen.Dispose();
 			}
 
 			// A null or empty text skips the text pass; the measuring below uses the raw field,
@@ -545,6 +546,7 @@ namespace RalvaNex.Elements
 					this.Left + mOffsetX + pg.PrintOffsetX + p.X, 
 					this.Top + mOffsetY + pg.PrintOffsetY + p.Y,
 					System.Drawing.StringFormat.GenericDefault);
+				b.Dispose();
 			}
 
 			// reset the clip area
@@ -563,13 +565,15 @@ namespace RalvaNex.Elements
 			// not word boundaries.
 			if (textSize.Width > Width)
 			{
-				for(int i =0; i < Text.Length; i++)
+				for(int i =0; i <= Text.Length; i++)
 				{
 					// The string is measured one character longer each pass; the first prefix
 					// wider than the element, cut one char earlier, becomes the line.
 					SizeF size = g.MeasureString(Text.Substring(0,i), Font);    
 					if(size.Width > Width)
 					{
+						// The line ends before the character that overflows, but keeps at least one.
+						i = Math.Max(i - 1, 1);
 						string tempString1 = Text.Substring(0,i);
 						string tempString2 = Text.Substring(i,Text.Length-i);
 						if (g.MeasureString(tempString2, Font).Width > Width)
@@ -595,11 +599,13 @@ namespace RalvaNex.Elements
 			// unchanged.
 			if (textSize.Width > Width)
 			{
-				for(int i =0; i < textString.Length; i++)
+				for(int i =0; i <= textString.Length; i++)
 				{
 					SizeF size = g.MeasureString(textString.Substring(0,i), Font);    
 					if(size.Width > Width)
 					{
+						// The line ends before the character that overflows, but keeps at least one.
+						i = Math.Max(i - 1, 1);
 						string tempString1 = textString.Substring(0,i);
 						string tempString2 = textString.Substring(i,textString.Length-i);
 						if (g.MeasureString(tempString2, Font).Width > Width)
@@ -745,11 +751,14 @@ namespace RalvaNex.Elements
 				((ImageElement)this).ImagePath = ((ImageElement)ele).ImagePath;
 			}
 
-			// The children are shared with the source, not cloned, and their Parent still points
-			// at the source; the cast throws for a child that is not a BaseElement.
+			// Each child is copied with its own children and gets this element as its parent; the
+			// cast throws for a child that is not a BaseElement.
 			foreach(BaseElement el in ele.SubElements)
 			{
-				SubElements.Add(el);
+				BaseElement copy = (BaseElement)Activator.CreateInstance(el.GetType());
+				copy.CopyAll(el);
+				copy.Parent = this;
+				SubElements.Add(copy);
 			}
 
 			if(ele.Parent != null)

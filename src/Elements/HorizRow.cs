@@ -41,6 +41,7 @@ namespace RalvaNex.Elements
             // The line runs along the top edge, shifted by OffsetX and OffsetY, and reaches past
             // the clip by OffsetX on the right.
             g.DrawLine(bpen, this.Left + pg.PrintOffsetX + this.mOffsetX, Top + pg.PrintOffsetY + this.mOffsetY, this.Left + pg.PrintOffsetX + this.Width + this.mOffsetX, Top + pg.PrintOffsetY + this.mOffsetY);
+            bpen.Dispose();
 
             // reset the clip area
             g.ResetClip();

@@ -74,6 +74,7 @@ namespace RalvaNex.Elements
 			g.DrawLine(myPen,
 				Left + objPage.PrintOffsetX + mOffsetX, Top + objPage.PrintOffsetY + mOffsetY,
 				Left + objPage.PrintOffsetX + mOffsetX, Top + objPage.PrintOffsetY + Height + mOffsetY );
+			myPen.Dispose();
 			
 			// Removes the clip so the next element is not limited to this box.
 			g.ResetClip();//前に設定された枠のみ影響します。
@@ -164,6 +165,7 @@ namespace RalvaNex.Elements
 			}
 			catch (Exception e)
 			{
+				g.ResetClip();
 				LoggingService.DebugFormatted( "ImageElement.Print: {0}", e.Message);
 				LoggingService.DebugFormatted( "ImageElement.Print: {0}", e.StackTrace);
 			}
@@ -287,10 +289,10 @@ namespace RalvaNex.Elements
                 else if (mEncoding == "Numeric") qrCodeEncoder.QRCodeEncodeMode = RalvaNex.QR.QRCodeEncoder.ENCODE_MODE.NUMERIC;
                 else qrCodeEncoder.QRCodeEncodeMode = RalvaNex.QR.QRCodeEncoder.ENCODE_MODE.BYTE;
 
-                qrCodeEncoder.QRCodeScale = 4;
-                qrCodeEncoder.QRCodeVersion = 7;
+                qrCodeEncoder.QRCodeScale = mScale;
+                qrCodeEncoder.QRCodeVersion = mVersion;
                 
-                string er = "M";
+                string er = mErrorCorrect;
                 if (er == "L") qrCodeEncoder.QRCodeErrorCorrect = RalvaNex.QR.QRCodeEncoder.ERROR_CORRECTION.L;
                 else if (er == "M") qrCodeEncoder.QRCodeErrorCorrect = RalvaNex.QR.QRCodeEncoder.ERROR_CORRECTION.M;
                 else if (er == "Q") qrCodeEncoder.QRCodeErrorCorrect = RalvaNex.QR.QRCodeEncoder.ERROR_CORRECTION.Q;
@@ -317,34 +319,41 @@ namespace RalvaNex.Elements
             RectangleF r = new RectangleF(Left + objPage.PrintOffsetX, Top + objPage.PrintOffsetY, Width, Height);	//枠を作る
             g.SetClip(r); //枠正工房してを設定する
 
-            Bitmap qrIamge = new Bitmap(this.QRcodeImage); //返回的是Image，请转换为Bitmap。
+            Image qrSource = this.QRcodeImage;
+            Bitmap qrIamge = new Bitmap(qrSource); //返回的是Image，请转换为Bitmap。
+            qrSource.Dispose();
             // Mono gives a new Bitmap a resolution of 0, Windows the screen's 96 dpi.
             qrIamge.SetResolution(96, 96);
 
-			int w = qrIamge.Width;
-			int h = qrIamge.Height;
+			float w = qrIamge.Width;
+			float h = qrIamge.Height;
 			//dpi compensation
 			float hRes = qrIamge.HorizontalResolution / g.DpiX;
 			float vRes = qrIamge.VerticalResolution / g.DpiY;
 			w = (int)(w / hRes);
 			h = (int)(h / vRes);
+			// A box with a size draws the code square at its smaller side, so that is the size to
+			// place.
+			if((Width != 0) && (Height != 0)){
+				w = h = Math.Min(Width, Height);
+			}
 			
 			float offsetX = objPage.PrintOffsetX;
 			float offsetY = objPage.PrintOffsetY;
-			// Left and top keep the page offset. Right, bottom and any other value move the code
-			// inside the box only when it is smaller than the box. For example, Width 200 and w
-			// 120 centre it at 40.
+			// Right, bottom and any other value than left and top move the code inside the box,
+			// from the page offset, only when it is smaller than the box. For example, Width 200
+			// and w 120 centre it at 40.
 			switch(mTextAlign){
 			case "left":
 				break;
 			case "right":
 				if(w < Width){
-					offsetX = Width - w;
+					offsetX += Width - w;
 				}
 				break;
 			default:
 				if(w < Width){
-					offsetX = (Width - w) / 2;
+					offsetX += (Width - w) / 2;
 				}
 				break;
 			}
@@ -353,12 +362,12 @@ namespace RalvaNex.Elements
 				break;
 			case "bottom":
 				if(h < Height){
-					offsetY = Height - h;
+					offsetY += Height - h;
 				}
 				break;
 			default:
 				if(h < Height){
-					offsetY = (Height - h) / 2;
+					offsetY += (Height - h) / 2;
 				}
 				break;
 			}
@@ -378,6 +387,7 @@ namespace RalvaNex.Elements
 					Left + objPage.PrintOffsetX,
 					Top + objPage.PrintOffsetY);
 			}
+			qrIamge.Dispose();
 			
 			//Bordering and/or other parameters.
             base.Print(page, g);
