@@ -47,13 +47,39 @@ namespace RalvaNex.Tests
         }
 
         [Fact]
-        public void OptionWithoutValueLogsTheSyntaxAndStillPrints()
+        public void OptionWithoutValueLogsTheSyntaxAndPrintsNothing()
         {
-            string log;
-            string ps = ProgramRun.Print(out log, "-k", "-l", "sample.xpg");
+            string log = ProgramRun.Run("-k", "-l", "sample.xpg");
             Assert.Contains("Syntaxfehler -k", log);
             Assert.Contains("SYNTAX:", log);
-            Assert.True(ps != null, log);
+            Assert.DoesNotContain("BeginPrint", log);
+            log = ProgramRun.Run("-s", "-l", "sample.xpg");
+            Assert.Contains("Syntaxfehler -s", log);
+            Assert.DoesNotContain("BeginPrint", log);
+            // an option as the last argument
+            log = ProgramRun.Run("-l", "sample.xpg", "--copies");
+            Assert.Contains("parseCmdLine:", log);
+            Assert.DoesNotContain("BeginPrint", log);
+        }
+
+        [Fact]
+        public void ConfiguredSheetsPerPageOfOneDigitAreUsed()
+        {
+            string config = ProgramRun.Exe + ".config";
+            string original = File.ReadAllText(config);
+            try
+            {
+                File.WriteAllText(config, original.Replace("</appSettings>", "<add key=\"paper-sheets\" value=\"2\" /></appSettings>"));
+                string log;
+                string ps = ProgramRun.Print(out log, "-l", "sample.xpg", "-sheets", "2");
+                Assert.True(ps != null, log);
+                // two labels on one page
+                Assert.Equal(1, ProgramRun.CountPages(ps));
+            }
+            finally
+            {
+                File.WriteAllText(config, original);
+            }
         }
 
         [Fact]

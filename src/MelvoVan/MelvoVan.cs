@@ -59,7 +59,7 @@ namespace MelvoVan
             var vers = hostAssem.GetName().Version;
             var AvBasePath = Path.GetDirectoryName(hostAssem.Location);
             mGlobal["SYSLANG"] = "de";
-            mGlobal["BUILDVERSION"] = string.Format("{0}.{1} Build {2}", vers.Major, vers.Minor, vers.MinorRevision);
+            mGlobal["BUILDVERSION"] = string.Format("{0}.{1} Build {2}", vers.Major, vers.Minor, vers.Build);
             mGlobal["RAWVERSION"] = hostAssem.GetName().Version.ToString();
             mGlobal["DOMAIN"] = Environment.MachineName;
             mGlobal["EXEPATH"] = AvBasePath;
@@ -119,7 +119,7 @@ namespace MelvoVan
 
             // Convert.ToInt32 throws on non-numeric text, and that exception leaves Init uncaught.
             pwName = System.Configuration.ConfigurationManager.AppSettings.Get("paper-sheets");
-            if (pwName != null && pwName.Length > 1)
+            if (pwName != null && pwName.Length > 0)
             {
                 mGlobal["paper-sheets"] = Convert.ToInt32(pwName);
             }
@@ -141,7 +141,7 @@ namespace MelvoVan
             // A configured gap is stored as a string while the default is the int 10, so readers
             // must accept either type.
             pwName = System.Configuration.ConfigurationManager.AppSettings.Get("paper-gap");
-            if (pwName != null && pwName.Length > 1)
+            if (pwName != null && pwName.Length > 0)
             {
                 mGlobal["paper-gap"] = pwName;
             }

@@ -12,8 +12,8 @@ namespace MelvoVan
 
         /// <summary>
         /// One argument means either the literal "printer-list" or a bare layout path. Zero or
-        /// several arguments go through option parsing, and its return value is ignored, so
-        /// printing is attempted even after a syntax error.
+        /// several arguments go through option parsing, and nothing is printed after a syntax
+        /// error.
         /// </summary>
         public static void Main(string[] args)
         {
@@ -34,8 +34,8 @@ namespace MelvoVan
             LoggingService.Info("MelvoVan.exe v1.5");
             try
             {
-                // Exceptions from listing or printing are logged with message and stack trace.
-                // Main never rethrows them, so the exit code does not signal failure.
+                // Exceptions from listing or printing are logged with message and stack trace, and
+                // the exit code signals the failure.
                 if (args.Length == 1 && args[0] == "printer-list")
                 {
                     PrinterList.I._PrinterList();
@@ -47,14 +47,15 @@ namespace MelvoVan
                 }
                 else
                 {
-                    Program.parseCmdLine(args);
-                    MelvoVan.I.PrintLabel();
+                    if (Program.parseCmdLine(args))
+                        MelvoVan.I.PrintLabel();
                 }
             }
             catch (Exception ex)
             {
                 LoggingService.ErrorFormatted("MelvoVan.Main: {0}", ex.Message);
                 LoggingService.ErrorFormatted("MelvoVan.Main: {0}", ex.StackTrace);
+                Environment.ExitCode = 1;
             }
 
             if (LoggingService.IsInfoEnabled)
@@ -72,8 +73,8 @@ namespace MelvoVan
         }
 
         /// <summary>
-        /// Returns false on a syntax error, but parsing continues with the next argument. Values
-        /// are written straight into the global symbol table.
+        /// Returns false on a syntax error, but parsing continues with the next argument; a value
+        /// that throws ends it. Values are written straight into the global symbol table.
         /// </summary>
         public static bool parseCmdLine(string[] argv)
         {
@@ -91,8 +92,7 @@ namespace MelvoVan
                             case "--custom":
                             case "-c":
                                 // An option given as the last argument makes argv[ii + 1] throw.
-                                // The catch below logs it, ends parsing and still returns the
-                                // current ret.
+                                // The catch below logs it, ends parsing and returns false.
                                 if (argv[ii + 1].StartsWith("-"))
                                 {
                                     LoggingService.Error("Syntaxfehler " + argv[ii]);
@@ -107,10 +107,10 @@ namespace MelvoVan
                             case "-system":
                             case "--system":
                             case "-s":
-                                // Unlike the other options, this branch does not set ret to false.
                                 if (argv[ii + 1].StartsWith("-"))
                                 {
                                     LoggingService.Error("Syntaxfehler " + argv[ii]);
+                                    ret = false;
                                     break;
                                 }
 
@@ -189,6 +189,7 @@ namespace MelvoVan
             catch (Exception ex)
             {
                 LoggingService.ErrorFormatted("parseCmdLine: {0}", ex.Message);
+                ret = false;
             }
 
             return ret;
