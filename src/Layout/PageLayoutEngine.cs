@@ -2,7 +2,6 @@ namespace RalvaNex.Layout
 {
     using System.Collections;
     using System.Drawing;
-    using System.Globalization;
 
     using RalvaNex.CSS.Model;
     using RalvaNex.Elements;
@@ -324,27 +323,27 @@ namespace RalvaNex.Layout
                 if (stdStyle.Contains("margin-top"))
                 {
                     // These margin values must be plain numbers; a unit or percent string makes
-                    // Convert.ToSingle throw.
+                    // GetFloatProp throw.
                     iEle.MarginTop =
-                        System.Convert.ToSingle(mCSS.GetStrProp(stdStyle, "margin-top", "0"), CultureInfo.InvariantCulture);
+                        mCSS.GetFloatProp(stdStyle, "margin-top", 0);
                 }
 
                 if (stdStyle.Contains("margin-bottom"))
                 {
                     iEle.MarginBottom =
-                        System.Convert.ToSingle(mCSS.GetStrProp(stdStyle, "margin-bottom", "0"), CultureInfo.InvariantCulture);
+                        mCSS.GetFloatProp(stdStyle, "margin-bottom", 0);
                 }
 
                 if (stdStyle.Contains("margin-left"))
                 {
                     iEle.MarginLeft =
-                        System.Convert.ToSingle(mCSS.GetStrProp(stdStyle, "margin-left", "0"), CultureInfo.InvariantCulture);
+                        mCSS.GetFloatProp(stdStyle, "margin-left", 0);
                 }
 
                 if (stdStyle.Contains("margin-right"))
                 {
                     iEle.MarginRight =
-                        System.Convert.ToSingle(mCSS.GetStrProp(stdStyle, "margin-right", "0"), CultureInfo.InvariantCulture);
+                        mCSS.GetFloatProp(stdStyle, "margin-right", 0);
                 }
             }
 
