@@ -96,7 +96,7 @@ namespace RalvaNex.Tests
             FileIO.Append2TextFileEnc(path, "!", Encoding.GetEncoding(1252));
             Assert.Equal("neu ü!", FileIO.ReadTextFile(path));
             FileIO.WriteASCIITextFile(path, "Maß Öl é");
-            Assert.Equal("Maß Öl ®", FileIO.ReadTextFile(path));
+            Assert.Equal("Maß Öl é", FileIO.ReadTextFile(path));
             FileIO.ClearFile(path);
             Assert.Equal("", FileIO.ReadTextFile(path));
         }

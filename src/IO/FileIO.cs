@@ -424,9 +424,8 @@ namespace RalvaNex.IO
                     for (int i = 0; i < l; i++)
                     {
                         byte b = ba[i];
-                        // Only two-byte UTF-8 sequences beginning with C3 are mapped to code page
-                        // 1252; other characters are passed through byte by byte, and C3 as the
-                        // last byte throws when the next one is read.
+                        // Two-byte UTF-8 sequences beginning with C3 are mapped to code page 1252;
+                        // other multi-byte characters are written whole and encoded by the writer.
                         if (b == (byte)0xC3)
                         {
                             i++;
@@ -454,11 +453,18 @@ namespace RalvaNex.IO
                                 case 0x9F:
                                     b = 0xDF; // ss
                                     break; // ss
-                                // Any other character led by C3 becomes the registered sign.
+                                // Any other character led by C3 is U+00C0 and up, the same byte in 1252.
                                 default:
-                                    b = 0xAE; // ®
+                                    b = (byte)(b + 0x40);
                                     break;
                             }
+                        }
+                        else if (b >= 0xC0)
+                        {
+                            int n = b >= 0xF0 ? 4 : b >= 0xE0 ? 3 : 2;
+                            sw.Write(a.GetString(ba, i, n));
+                            i += n - 1;
+                            continue;
                         }
 
                         sw.Write((char)b);
