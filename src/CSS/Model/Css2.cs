@@ -92,34 +92,31 @@ namespace RalvaNex.CSS.Model
             get
             {
                 // A Hex value counts as a colour only with six characters, or with seven starting
-                // with "#". Any character that is neither a digit nor one of the listed codes
+                // with "#". Any character that is neither a digit, "#" nor a letter A to F
                 // rejects it.
                 if (this.type == VType.Hex)
                     if (this.value.Length == 6 || this.value.Length == 7 && this.value.StartsWith("#"))
                     {
-                        bool result = true;
-                        string str = this.value;
-                        for (int index = 0; index < str.Length; ++index)
+                        for (int index = 0; index < this.value.Length; ++index)
                         {
-                            char ch = str[index];
-                            if (!char.IsDigit(ch) && (int)ch != 35 && ((int)ch != 97 && (int)ch != 65) && ((int)ch != 98 && (int)ch != 66) && ((int)ch != 99 && (int)ch != 67) && ((int)ch != 100 && (int)ch != 68) && ((int)ch != 101 && (int)ch != 69) && ((int)ch != 102 && (int)ch != 70))
+                            char ch = this.value[index];
+                            if (!char.IsDigit(ch) && ch != '#' && (ch != 'a' && ch != 'A') && (ch != 'b' && ch != 'B') && (ch != 'c' && ch != 'C') && (ch != 'd' && ch != 'D') && (ch != 'e' && ch != 'E') && (ch != 'f' && ch != 'F'))
                                 return false;
                         }
-                        return result;
+                        return true;
                     }
                 // A plain string made only of digits is never a colour. Otherwise the name lookup
                 // decides, and an exception from it counts as not a colour.
                 if (this.type == VType.String)
                 {
-                    bool flag = true;
-                    string str = this.value;
-                    for (int index = 0; index < str.Length; ++index)
+                    bool allDigits = true;
+                    for (int index = 0; index < this.value.Length; ++index)
                     {
-                        if (!char.IsDigit(str[index]))
-                            flag = false;
+                        if (!char.IsDigit(this.value[index]))
+                            allDigits = false;
                     }
 
-                    if (flag)
+                    if (allDigits)
                         return false;
                     try
                     {
@@ -159,7 +156,7 @@ namespace RalvaNex.CSS.Model
                 // fallback is used.
                 try
                 {
-                    return (Color)KnownColors.Instance.getFromName(this.value);
+                    return KnownColors.Instance.getFromName(this.value);
                 }
                 catch (Exception)
                 {
@@ -179,40 +176,40 @@ namespace RalvaNex.CSS.Model
         /// </summary>
         private int DeHex(string input)
         {
-            int num1 = 0;
+            int result = 0;
             for (int index = 0; index < input.Length; ++index)
             {
-                int num2;
+                int digit;
                 switch (input.Substring(index, 1).ToUpper())
                 {
                     case "A":
-                        num2 = 10;
+                        digit = 10;
                         break;
                     case "B":
-                        num2 = 11;
+                        digit = 11;
                         break;
                     case "C":
-                        num2 = 12;
+                        digit = 12;
                         break;
                     case "D":
-                        num2 = 13;
+                        digit = 13;
                         break;
                     case "E":
-                        num2 = 14;
+                        digit = 14;
                         break;
                     case "F":
-                        num2 = 15;
+                        digit = 15;
                         break;
                     default:
-                        num2 = int.Parse(input.Substring(index, 1));
+                        digit = int.Parse(input.Substring(index, 1));
                         break;
                 }
                 if (index == 0)
-                    num1 += num2 * 16;
+                    result += digit * 16;
                 else
-                    num1 += num2;
+                    result += digit;
             }
-            return num1;
+            return result;
         }
     }
 
