@@ -160,8 +160,7 @@ namespace RalvaNex.Elements
 			get
 			{
 				// Each read renders a new bitmap at the current DPI.
-				Image img = mBC.GetBarcodeBitmap((float) mBarcodeDpiX, (float) mBarcodeDpiY); ;
-				return img;
+				return mBC.GetBarcodeBitmap(mBarcodeDpiX, mBarcodeDpiY);
 			}
 		}
 
@@ -207,7 +206,7 @@ namespace RalvaNex.Elements
             {
                 mText = "";
             }
-            Bitmap pic = mBC.GetBarcodeBitmap((float)mBarcodeDpiX, (float)mBarcodeDpiY);
+            Bitmap pic = mBC.GetBarcodeBitmap(mBarcodeDpiX, mBarcodeDpiY);
 
             // scale bitmaps (show a percentage of resolution) (dont want to show full 300%
             int w = pic.Width;
@@ -235,7 +234,7 @@ namespace RalvaNex.Elements
                 default:
                     // Example: width 300, image 200 gives a left of 50. The page offset is dropped
                     // in this branch and the right one, unlike the left one.
-                    if (w < this.Width) left = (float)((this.Width - w) / 2);
+                    if (w < this.Width) left = (this.Width - w) / 2;
                     break;
             }
             switch (this.mVerticalAlign)
@@ -248,7 +247,7 @@ namespace RalvaNex.Elements
                     if( h<this.Height) top = this.Height - h;  
                     break;
                 default:
-                    if (h < this.Height) top = (float)((this.Height - h) / 2);
+                    if (h < this.Height) top = (this.Height - h) / 2;
                     break;
             }
 

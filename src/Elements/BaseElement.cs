@@ -145,7 +145,7 @@ namespace RalvaNex.Elements
 			{
 				// Giving a non-null parent makes this element take on the parent's orientation,
 				// which is then passed on to its children.
-				mParent = (IElement)value;
+				mParent = value;
 				if (mParent != null)
 					Landscape = mParent.Landscape;
 			}
@@ -482,7 +482,7 @@ namespace RalvaNex.Elements
 				// of the page from printing.
 				try
 				{
-					el.Print( (IElement)page, g);
+					el.Print( page, g);
 				}
 				catch(Exception ex)
 				{
@@ -677,11 +677,11 @@ namespace RalvaNex.Elements
 			Props.Type			= ele.Props.Type;
 			Props.Class			= ele.Props.Class;
 
-			Type ack = this.GetType();
-			Type key = ele.GetType();
+			Type thisType = this.GetType();
+			Type sourceType = ele.GetType();
 			// Barcode and image details are only copied when both elements are of exactly that
 			// type; subclasses are left out.
-			if(ack == typeof(BarcodeElement) && key == typeof(BarcodeElement))
+			if(thisType == typeof(BarcodeElement) && sourceType == typeof(BarcodeElement))
 			{
 				((BarcodeElement)this).Barcode = ((BarcodeElement)ele).Barcode;
 				((BarcodeElement)this).BarcodeType = ((BarcodeElement)ele).BarcodeType;
@@ -690,7 +690,7 @@ namespace RalvaNex.Elements
 				((BarcodeElement)this).BarcodeDpiY = ((BarcodeElement)ele).BarcodeDpiY;
 				((BarcodeElement)this).BarcodeSpec = ((BarcodeElement)ele).BarcodeSpec;
 			}
-			if(ack == typeof(ImageElement) && key == typeof(ImageElement))
+			if(thisType == typeof(ImageElement) && sourceType == typeof(ImageElement))
 			{
 				((ImageElement)this).Image = ((ImageElement)ele).Image;
 				((ImageElement)this).ImagePath = ((ImageElement)ele).ImagePath;
@@ -734,9 +734,9 @@ namespace RalvaNex.Elements
 			Props.Type			= ele.Props.Type;
 			Props.Class			= ele.Props.Class;
 
-			Type ack = this.GetType();
-			Type key = ele.GetType();
-			if(ack == typeof(BarcodeElement) && key == typeof(BarcodeElement))
+			Type thisType = this.GetType();
+			Type sourceType = ele.GetType();
+			if(thisType == typeof(BarcodeElement) && sourceType == typeof(BarcodeElement))
 			{
 				((BarcodeElement)this).Barcode = ((BarcodeElement)ele).Barcode;
 				((BarcodeElement)this).BarcodeType = ((BarcodeElement)ele).BarcodeType;
@@ -745,7 +745,7 @@ namespace RalvaNex.Elements
 				((BarcodeElement)this).BarcodeDpiY = ((BarcodeElement)ele).BarcodeDpiY;
 				((BarcodeElement)this).BarcodeSpec = ((BarcodeElement)ele).BarcodeSpec;
 			}
-			if(ack == typeof(ImageElement) && key == typeof(ImageElement))
+			if(thisType == typeof(ImageElement) && sourceType == typeof(ImageElement))
 			{
 				((ImageElement)this).Image = ((ImageElement)ele).Image;
 				((ImageElement)this).ImagePath = ((ImageElement)ele).ImagePath;
@@ -859,13 +859,13 @@ namespace RalvaNex.Elements
 		/// <summary>
 		/// Gets a count of all of the elements contained within this element.
 		/// </summary>
-		/// <param name="iEiE">An enumerable of IElement.</param>
+		/// <param name="elements">An enumerable of IElement.</param>
 		/// <returns>An integer representation of the total number of elements.</returns>
-		public int CountElements(IEnumerable<IElement> iEiE)
+		public int CountElements(IEnumerable<IElement> elements)
 		{
 			int count = 0;
 
-			foreach(IElement item in iEiE)
+			foreach(IElement item in elements)
 			{
 				count ++;
 				if(item.SubElements.Count > 0)

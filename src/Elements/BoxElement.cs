@@ -28,7 +28,6 @@ namespace RalvaNex.Elements
 		/// <param name="g">The graphics object to draw onto</param>
 		public override void Print(IElement page, System.Drawing.Graphics g)
 		{
-			PageElement pg = (PageElement)page;
 			// A box has no drawing of its own; the base pass prints its background, children,
 			// border and text.
 			base.Print(page, g);

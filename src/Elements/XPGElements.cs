@@ -194,8 +194,6 @@ namespace RalvaNex.Elements
 
 		public override void Print(IElement page, Graphics g)
 		{
-			PageElement objPage = (PageElement) page;
-
 			base.Print(page, g);
 		}
 	}
@@ -292,11 +290,10 @@ namespace RalvaNex.Elements
                 qrCodeEncoder.QRCodeScale = mScale;
                 qrCodeEncoder.QRCodeVersion = mVersion;
                 
-                string er = mErrorCorrect;
-                if (er == "L") qrCodeEncoder.QRCodeErrorCorrect = RalvaNex.QR.QRCodeEncoder.ERROR_CORRECTION.L;
-                else if (er == "M") qrCodeEncoder.QRCodeErrorCorrect = RalvaNex.QR.QRCodeEncoder.ERROR_CORRECTION.M;
-                else if (er == "Q") qrCodeEncoder.QRCodeErrorCorrect = RalvaNex.QR.QRCodeEncoder.ERROR_CORRECTION.Q;
-                else if (er == "H") qrCodeEncoder.QRCodeErrorCorrect = RalvaNex.QR.QRCodeEncoder.ERROR_CORRECTION.H;
+                if (mErrorCorrect == "L") qrCodeEncoder.QRCodeErrorCorrect = RalvaNex.QR.QRCodeEncoder.ERROR_CORRECTION.L;
+                else if (mErrorCorrect == "M") qrCodeEncoder.QRCodeErrorCorrect = RalvaNex.QR.QRCodeEncoder.ERROR_CORRECTION.M;
+                else if (mErrorCorrect == "Q") qrCodeEncoder.QRCodeErrorCorrect = RalvaNex.QR.QRCodeEncoder.ERROR_CORRECTION.Q;
+                else if (mErrorCorrect == "H") qrCodeEncoder.QRCodeErrorCorrect = RalvaNex.QR.QRCodeEncoder.ERROR_CORRECTION.H;
 
                 return qrCodeEncoder.Encode(mQRcode); //返回图片
             }
@@ -320,16 +317,16 @@ namespace RalvaNex.Elements
             g.SetClip(r); //枠正工房してを設定する
 
             Image qrSource = this.QRcodeImage;
-            Bitmap qrIamge = new Bitmap(qrSource); //返回的是Image，请转换为Bitmap。
+            Bitmap qrImage = new Bitmap(qrSource); //返回的是Image，请转换为Bitmap。
             qrSource.Dispose();
             // Mono gives a new Bitmap a resolution of 0, Windows the screen's 96 dpi.
-            qrIamge.SetResolution(96, 96);
+            qrImage.SetResolution(96, 96);
 
-			float w = qrIamge.Width;
-			float h = qrIamge.Height;
+			float w = qrImage.Width;
+			float h = qrImage.Height;
 			//dpi compensation
-			float hRes = qrIamge.HorizontalResolution / g.DpiX;
-			float vRes = qrIamge.VerticalResolution / g.DpiY;
+			float hRes = qrImage.HorizontalResolution / g.DpiX;
+			float vRes = qrImage.VerticalResolution / g.DpiY;
 			w = (int)(w / hRes);
 			h = (int)(h / vRes);
 			// A box with a size draws the code square at its smaller side, so that is the size to
@@ -377,17 +374,17 @@ namespace RalvaNex.Elements
 				// Using the smaller side keeps the code square, so a 300 by 200 box draws it at
 				// 200 by 200.
 				float s = Math.Min(Width, Height);
-				g.DrawImage(qrIamge, Left + offsetX, Top + offsetY, s, s);
+				g.DrawImage(qrImage, Left + offsetX, Top + offsetY, s, s);
 			}
 			else
 			{
 				// With a zero size, the code is drawn at its natural size at Left and Top plus the
 				// page offset, and alignment is ignored.
-				g.DrawImage(qrIamge,
+				g.DrawImage(qrImage,
 					Left + objPage.PrintOffsetX,
 					Top + objPage.PrintOffsetY);
 			}
-			qrIamge.Dispose();
+			qrImage.Dispose();
 			
 			//Bordering and/or other parameters.
             base.Print(page, g);

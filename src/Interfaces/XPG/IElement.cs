@@ -61,7 +61,7 @@ namespace RalvaNex.Interfaces.XPG
         /// <summary>
         /// Counts over the given sequence rather than over this element's own children.
         /// </summary>
-        int CountElements(IEnumerable<IElement> iEiE);
+        int CountElements(IEnumerable<IElement> elements);
         /// <summary>
         /// Carries the name, id and class that match the arguments of StyleSheet.calcProps.
         /// </summary>
