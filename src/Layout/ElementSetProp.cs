@@ -434,7 +434,6 @@ namespace RalvaNex.Layout
 		
 		void SetAlign(Hashtable css, object o, ArrayList prop)
 		{
-			int nCount = prop.Count;
 		}
 
 		void SetValue(Hashtable css, object o, ArrayList prop)
@@ -573,7 +572,6 @@ namespace RalvaNex.Layout
 
 		void SetFontOrient(Hashtable css, object o, ArrayList prop)
 		{
-			int nCount = prop.Count;
 		}
 
 		void SetFontRotation(Hashtable css, object o, ArrayList prop)
@@ -661,7 +659,6 @@ namespace RalvaNex.Layout
 
 		void SetDynFont(Hashtable css, object o, ArrayList prop)
 		{
-			int nCount = prop.Count;
 		}
 
 		void SetFontFamily(Hashtable css, object o, ArrayList prop)
@@ -672,7 +669,6 @@ namespace RalvaNex.Layout
 				{
 					PropertyInfo pi = o.GetType().GetProperty("Font");			
 					Font font = (Font) pi.GetValue(o, null);			
-					PropertyValue v = (PropertyValue)prop[0];
 					pi.SetValue(o, font, null);
 				}
 				catch (Exception ex)
@@ -689,7 +685,6 @@ namespace RalvaNex.Layout
 					IElement el		= (IElement) o;
 					IElement parent	= el.Parent;
 					Font font		= el.Font;
-					PropertyValue v = (PropertyValue)prop[0];
 					// The parent is passed on purpose so that percentages scale from the inherited
 					// font size, as described in GetRelValue.
 					float f = (float)GetRelValue(parent, prop, "font-size");

@@ -106,7 +106,7 @@ namespace RalvaNex.Layout
         public void Layout()
         {
             Hashtable stdStyle;
-            var props = (Props) mBaseElement.Props;
+            IProps props = mBaseElement.Props;
             stdStyle = mCSS.calcProps(props.ID, props.Class, props.Name);
             doProp(mBaseElement, stdStyle);
 
@@ -156,29 +156,28 @@ namespace RalvaNex.Layout
 
                 // The child's own box is read relative to its parent's size, so percentage widths
                 // resolve against the parent and not against the remaining space.
-                var size1 = new SizeF(
+                var childSize = new SizeF(
                             mCSS.GetRelFloatProp(stdStyle, "width", iEle.Parent.Size),
                             mCSS.GetRelFloatProp(stdStyle, "height", iEle.Parent.Size));
 
                 doProp(iEle, stdStyle);
 
-                // o1 is always empty here, so this branch runs whenever the orientation property
-                // is not empty; a class containing "v" wins over one containing "h".
-                string o1 = string.Empty;
-                string o2 = mCSS.GetStrProp(stdStyle, "orientation", "horizontal");
+                // This branch runs whenever the orientation property is not empty; a class
+                // containing "v" wins over one containing "h".
+                string childOrient = mCSS.GetStrProp(stdStyle, "orientation", "horizontal");
 
-                if (o1 != o2)
+                if (childOrient != string.Empty)
                 {
                     if (iEle.Props.Class.Contains("v"))
                     {
-                        o2 = "vertical";
+                        childOrient = "vertical";
                     }
                     else if (iEle.Props.Class.Contains("h"))
                     {
-                        o2 = "horizontal";
+                        childOrient = "horizontal";
                     }
 
-                    iEle.Orientation = o2; // change orientation
+                    iEle.Orientation = childOrient; // change orientation
                 }
                 else
                 {
@@ -187,7 +186,7 @@ namespace RalvaNex.Layout
 
                 // Recursion descends one level per nesting of SubElements; a cycle in the element
                 // tree would not end.
-                innerLayout(iEle, o2, size1, iEle.SubElements);
+                innerLayout(iEle, childOrient, childSize, iEle.SubElements);
             }
         }
 
@@ -211,9 +210,9 @@ namespace RalvaNex.Layout
                         mESet.GetRenderer(_enum.Key.ToString())(css, ele, (ArrayList)_enum.Value);
                     }
                 }
-                catch (System.Exception e5)
+                catch (System.Exception ex)
                 {
-                    LoggingService.WarnFormatted("doProp:\n{0}", e5.Message);
+                    LoggingService.WarnFormatted("doProp:\n{0}", ex.Message);
                 }
             }
         }
@@ -229,11 +228,11 @@ namespace RalvaNex.Layout
 
             foreach (IElement iEle in eleList)
             {
-                IProps props1 = iEle.Props;
-                Hashtable stdStyle = mCSS.calcProps(props1.ID, props1.Class, props1.Name);
+                IProps props = iEle.Props;
+                Hashtable stdStyle = mCSS.calcProps(props.ID, props.Class, props.Name);
 
                 // size of element along main direction
-                float size1 = mCSS.GetRelFloatProp(stdStyle, dim, iEle.Parent.Size);
+                float size = mCSS.GetRelFloatProp(stdStyle, dim, iEle.Parent.Size);
 
                 if (dim == "width")
                 {
@@ -254,7 +253,7 @@ namespace RalvaNex.Layout
                     mCSS.SetFloatProp(stdStyle, "left", t);
                 }
 
-                place = place + size1;
+                place = place + size;
             }
         }
 
@@ -267,14 +266,12 @@ namespace RalvaNex.Layout
             // fixed ones leave.
             var eleAutoSize = new System.Collections.Generic.List<IElement>();
 
-            int countEle = eleList.Count;
             float dx = size.Width;
             float dy = size.Height;
-            int cAuto = countEle;
+            int cAuto = eleList.Count;
 
             foreach (IElement iEle in eleList)
             {
-                string s1 = iEle.Text;
                 Hashtable stdStyle = mCSS.calcProps(
                         iEle.Props.ID, iEle.Props.Class, iEle.Props.Name);
 
@@ -284,8 +281,8 @@ namespace RalvaNex.Layout
                     // in 1000 leave 600 for the auto children.
                     if (stdStyle.Contains("width"))
                     {
-                        float i = mCSS.GetRelFloatProp(stdStyle, "width", size);
-                        dx = dx - i;
+                        float width = mCSS.GetRelFloatProp(stdStyle, "width", size);
+                        dx = dx - width;
                         cAuto--;
                         iEle.FixedWidth = true;
                     }
@@ -304,8 +301,8 @@ namespace RalvaNex.Layout
                 {
                     if (stdStyle.Contains("height"))
                     {
-                        float i = mCSS.GetRelFloatProp(stdStyle, "height", size);
-                        dy = dy - i;
+                        float height = mCSS.GetRelFloatProp(stdStyle, "height", size);
+                        dy = dy - height;
                         cAuto--;
                         iEle.FixedHeight = true;
                     }
