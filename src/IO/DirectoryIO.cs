@@ -26,8 +26,8 @@ namespace RalvaNex.IO
 
         private void walkFolders(DirectoryInfo di, string filter, WalkFolderDelegate func)
         {
-            string f = "?";
-            string f2 = "?";
+            string dirName = "?";
+            string fileName = "?";
 
             try
             {
@@ -58,8 +58,8 @@ namespace RalvaNex.IO
 
                     foreach (FileInfo fi in files)
                     {
-                        f = di.FullName;
-                        f2 = fi.Name;
+                        dirName = di.FullName;
+                        fileName = fi.Name;
                         // Returning true from the callback ends the whole walk, not just this
                         // folder.
                         if (func(di.FullName, fi.Name, filter))
@@ -73,9 +73,9 @@ namespace RalvaNex.IO
             catch (Exception ex)
             {
                 // Any error abandons the rest of this folder only; sibling folders higher up
-                // continue. f and f2 keep "?" until a file has been reached.
+                // continue. dirName and fileName keep "?" until a file has been reached.
                 LoggingService.ErrorFormatted("walkFolders: {0}", ex.Message);
-                LoggingService.ErrorFormatted("File:'{0}/{1}'", f, f2);
+                LoggingService.ErrorFormatted("File:'{0}/{1}'", dirName, fileName);
                 LoggingService.DebugFormatted6("StackTrace: {0}", ex.StackTrace);
             }
         }

@@ -292,7 +292,7 @@ namespace RalvaNex.IO
                 if (!fi.Exists)
                 {
                     fi = new FileInfo(string.Format("{0}{1}", SymTab.global["SYSPATH"], subpath));
-                    ok = !fi.Exists ? false : true;
+                    ok = fi.Exists;
                 }
                 else
                 {
@@ -410,8 +410,8 @@ namespace RalvaNex.IO
         public static void WriteASCIITextFile(string path, string data)
         {
             // convert unicode utf8 to 8 bit ascii
-            var a = new System.Text.UTF8Encoding();
-            var ba = a.GetBytes(data);
+            var utf8 = new System.Text.UTF8Encoding();
+            var ba = utf8.GetBytes(data);
             var fs = File.Open(path, FileMode.Create);
 
             try
@@ -426,7 +426,7 @@ namespace RalvaNex.IO
                         byte b = ba[i];
                         // Two-byte UTF-8 sequences beginning with C3 are mapped to code page 1252;
                         // other multi-byte characters are written whole and encoded by the writer.
-                        if (b == (byte)0xC3)
+                        if (b == 0xC3)
                         {
                             i++;
                             b = ba[i];
@@ -462,7 +462,7 @@ namespace RalvaNex.IO
                         else if (b >= 0xC0)
                         {
                             int n = b >= 0xF0 ? 4 : b >= 0xE0 ? 3 : 2;
-                            sw.Write(a.GetString(ba, i, n));
+                            sw.Write(utf8.GetString(ba, i, n));
                             i += n - 1;
                             continue;
                         }

@@ -89,7 +89,7 @@ namespace RalvaNex.IO
 		{
 			// Passing '\0' selects line mode: only CR and LF split and quoted line breaks stay
 			// within a line.
-			return splitCSVLine(inputStr, (char)0);
+			return splitCSVLine(inputStr, '\0');
 		}
 
 		/// <summary>
@@ -303,7 +303,6 @@ namespace RalvaNex.IO
 		/// <returns></returns>
 		public static byte[] ToByteArray(Stream stream)
 		{
-			int totalCount = 0;
 			List<byte> byteCode = new List<byte>();
 			try
 			{
@@ -313,9 +312,8 @@ namespace RalvaNex.IO
 
 				// solange die Funktion Bytes ausliest 
 				// (readBytes ist dann > 0)
-				while ((readBytes = stream.Read(buffer, 0, 131072)) > 0)
+				while ((readBytes = stream.Read(buffer, 0, buffer.Length)) > 0)
 				{
-					totalCount += readBytes;
 					for (int n = 0; n < readBytes; n++)
 						byteCode.Add(buffer[n]);
 				}
@@ -547,8 +545,7 @@ namespace RalvaNex.IO
 
 			// Convert byte[] to Image
 			ms.Write(imageBytes, 0, imageBytes.Length);
-			Image image = Image.FromStream(ms, true);
-			return image;
+			return Image.FromStream(ms, true);
 		}
 
 		public static string GetArtikelAttr(Interfaces.ISymTab s, string attr)
