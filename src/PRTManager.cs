@@ -256,8 +256,7 @@ namespace RalvaNex
 				filePath = (string)SymTab.global["SYSPATH"] + href;
 				filePath = filePath.Replace("/", "\\");
 			}
-			string css = FileIO.ReadTextFile(filePath);
-			return css;
+			return FileIO.ReadTextFile(filePath);
 		}
 
 		public void ClearSelectorCache()
@@ -274,7 +273,7 @@ namespace RalvaNex
 			try
 			{
 				mCSS.ClearSelectorCache();
-				CSSScanner scanner = new CSSScanner((Stream)new MemoryStream(Encoding.UTF8.GetBytes(css)));
+				CSSScanner scanner = new CSSScanner(new MemoryStream(Encoding.UTF8.GetBytes(css)));
 				CSSParser parser = new CSSParser(scanner);
 				parser.Document = mCSS;
 				parser.Parse();
@@ -300,7 +299,7 @@ namespace RalvaNex
 			mCSS.ClearSelectorCache();
 			try
 			{
-				XmlScanner scanner = new XmlScanner((Stream)new MemoryStream(Encoding.UTF8.GetBytes(xpg)));
+				XmlScanner scanner = new XmlScanner(new MemoryStream(Encoding.UTF8.GetBytes(xpg)));
 				mParser = new XmlParser(scanner);
 				// The parser calls back into this manager, so the AddStyle and Set* calls are
 				// expected to happen while it runs.
@@ -446,7 +445,7 @@ namespace RalvaNex
 							mPrintRect.Width = width - gap / 2;
 							// Two portrait sheets sit side by side on a landscape page, so the
 							// flag is flipped here and PrintPage reverses it again.
-							Landscape = true; ;
+							Landscape = true;
 							mOffsets.Add(new PrintOffset(0, 0));
 							mOffsets.Add(new PrintOffset(width + gap / 2, 0));
 						}
@@ -480,7 +479,6 @@ namespace RalvaNex
 		void PrintPage(object sender, PrintPageEventArgs e)
 		{
 			mPageCounter++;
-			PrintDocument pDoc = (PrintDocument)sender;
 			bool landscape = e.PageSettings.Landscape;
 			if (SheetPerPage == 2)
 			{
@@ -602,8 +600,7 @@ namespace RalvaNex
 				mDoc.DefaultPageSettings.Landscape = mLandscapeFlag;
 			}
 			//** see https://www.4guysfromrolla.com/articles/102307-1.aspx for the ram issue. control-panel-printer with multiple pages does NOT work **//
-			PrintController prtController = new StandardPrintController();
-			mDoc.PrintController = prtController;
+			mDoc.PrintController = new StandardPrintController();
 			mDoc.PrinterSettings.Copies = 1;
 		}
 

@@ -112,7 +112,7 @@ namespace RalvaNex
 		/// </summary>
 		public void MoveSymtab(ISymTab newPrev)
 		{
-			if (newPrev != this as ISymTab)
+			if (newPrev != this)
 			{
 				SymTab run = newPrev as SymTab;
 				bool found = false;
@@ -122,7 +122,7 @@ namespace RalvaNex
 					{
 						found = true;
 					}
-					else if (run == this as SymTab)
+					else if (run == this)
 					{
 						throw new Exceptions.CircleDetectionException("circle in " + mName);
 					}

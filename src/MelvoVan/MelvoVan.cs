@@ -195,28 +195,27 @@ namespace MelvoVan
             }
 
             int sheets = 1;
-            if (SymTab.@global.ContainsKey("SHEETS"))
+            if (SymTab.global.ContainsKey("SHEETS"))
             {
-                sheets = (int)SymTab.@global["SHEETS"];
+                sheets = (int)SymTab.global["SHEETS"];
             }
 
-            StringBuilder stbSign = new StringBuilder();
             string prSign = "MM";
-            if (SymTab.@global.ContainsKey("PRINTSIGN"))
+            if (SymTab.global.ContainsKey("PRINTSIGN"))
             {
-                prSign = (string)SymTab.@global["PRINTSIGN"];
+                prSign = (string)SymTab.global["PRINTSIGN"];
             }
 
             // A missing LAYOUT key makes the indexer or the cast fail, depending on the table's
             // behaviour.
-            string kbltxpg = (string)SymTab.@global["LAYOUT"];
+            string kbltxpg = (string)SymTab.global["LAYOUT"];
             kbltxpg = kbltxpg.Replace(@"/", @"\");
             FileInfo fi = new FileInfo(kbltxpg);
             // A path that does not exist as given is retried relative to SYSPATH, and the result
             // is not checked again.
             if (!fi.Exists)
             {
-                kbltxpg = (string)SymTab.@global["SYSPATH"] + @"\" + kbltxpg;
+                kbltxpg = (string)SymTab.global["SYSPATH"] + @"\" + kbltxpg;
                 kbltxpg = kbltxpg.Replace(@"/", @"\");
                 fi = new FileInfo(kbltxpg);
             }

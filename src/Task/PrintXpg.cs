@@ -51,9 +51,9 @@ namespace RalvaNex.Task
           Action<string>[] setters = { mPM.SetPrinter, mPM.SetPaperName, mPM.SetPaperSheets, mPM.SetPaperOrient, mPM.SetPaperGap };
           for (int i = 0; i < keys.Length; i++)
           {
-            if (SymTab.@global.ContainsKey(keys[i]))
+            if (SymTab.global.ContainsKey(keys[i]))
             {
-              setters[i](SymTab.@global[keys[i]].ToString());
+              setters[i](SymTab.global[keys[i]].ToString());
             }
           }
 
@@ -63,9 +63,9 @@ namespace RalvaNex.Task
           // COPIES in the global symbol table overrides the default of one copy. A value that is
           // not a number or is outside the short range makes Convert.ToInt16 throw, and the job is
           // then logged and not printed.
-          if (SymTab.@global.ContainsKey("COPIES"))
+          if (SymTab.global.ContainsKey("COPIES"))
           {
-            copies = Convert.ToInt16(SymTab.@global["COPIES"]);
+            copies = Convert.ToInt16(SymTab.global["COPIES"]);
           }
           
           LoggingService.DebugFormatted4("PaperSize.Name       : {0}", pd.Name);
@@ -79,12 +79,10 @@ namespace RalvaNex.Task
           
           mPM.Copies = copies;
           mPM.Print();
-          string   msg = string.Format("ok. - {0}", mPM.JobName);
         }
         catch (Exception ex)
         {
           // Failures are only logged here and are not passed on to the caller.
-          string   msg = ex.Message;
           LoggingService.ErrorFormatted("ARTPrintHelper:{0}", ex.Message);
           LoggingService.DebugFormatted6("StackTrace:{0}", ex.StackTrace);
         }
